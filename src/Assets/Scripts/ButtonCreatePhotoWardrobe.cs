@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ButtonCreatePhotoWardrobe : MonoBehaviour
+{
+    
+    void OnMouseDown()
+    {
+        MiniGameWardrobe.instance.DoPhoto();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ButtonCreatePhotoTintamaresque : MonoBehaviour
+{
+
+    void OnMouseDown()
+    {
+        MiniGameTintamarresque.instance.DoPhoto();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ScratchObject : MonoBehaviour
+{
+    public void OnEndClearing()
+    {
+
+    }
+}
