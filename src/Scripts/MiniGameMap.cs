@@ -11,7 +11,8 @@ public class MiniGameMap : MiniGame
     public enum MapType
     {
         Bordered,
-        Looped
+        Looped,
+        Castle
     }
 
     public static MiniGameMap instance;
@@ -274,8 +275,8 @@ public class MiniGameMap : MiniGame
         var position = zoomPosition.position;
         position.z = -10;
         position.y += 1.5f;
-        position.y = Mathf.Clamp(position.y, GetScreen.bottom + 2, GetScreen.top - 2);
-        position.x = Mathf.Clamp(position.x, GetScreen.left + 2, GetScreen.right - 2);
+        position.y = Mathf.Clamp(position.y, PNGetScreen.bottom + 2, PNGetScreen.top - 2);
+        position.x = Mathf.Clamp(position.x, PNGetScreen.left + 2, PNGetScreen.right - 2);
         if (successCapture)
         {
             m_FocusImage.color = Color.green;
@@ -380,7 +381,7 @@ public class MiniGameMap : MiniGame
         m_TargetPanel.gameObject.SetActive(false);
         m_MiniTargetPanel.gameObject.SetActive(true);
         yield return StartCoroutine(Utils.WaitForRealSeconds(0.6f));
-        m_CameraImage.transform.DOMove(new Vector3(m_CameraImage.transform.position.x, GetScreen.bottom - 5, 0), 0.8f).SetUpdate(true).SetEase(Ease.InQuad).OnComplete(delegate ()
+        m_CameraImage.transform.DOMove(new Vector3(m_CameraImage.transform.position.x, PNGetScreen.bottom - 5, 0), 0.8f).SetUpdate(true).SetEase(Ease.InQuad).OnComplete(delegate ()
         {
             m_CameraImage.gameObject.SetActive(false);
             ShowLens();
@@ -406,8 +407,8 @@ public class MiniGameMap : MiniGame
     void ShowLens()
     {
         m_LensAnimator.enabled = false;
-        var x = -0.3069084f * GetScreen.left;
-        m_LensAnimator.transform.position = new Vector3(-x, GetScreen.bottom - 5, 0);
+        var x = -0.3069084f * PNGetScreen.left;
+        m_LensAnimator.transform.position = new Vector3(-x, PNGetScreen.bottom - 5, 0);
         m_LensAnimator.transform.DOMove(new Vector3(-x, -7.1f, 0), 0.2f).SetUpdate(true).OnComplete(EnableLensAnimator);
     }
 

@@ -425,10 +425,10 @@ public class MiniGameTintamarresque : MiniGame
                 }
 
                 m_currentNumberOfCharacter++;
-                if ((float)m_currentNumberOfCharacter / m_maxNumberOfCharacter >= ((j + 1) * 1f) / 5)
+                if ((float)m_currentNumberOfCharacter / m_maxNumberOfCharacter >= ((je + 1) * 1f) / 5)
                 {
-                    StartCoroutine(Star(j));
-                    j += 1f;
+                    StartCoroutine(Star(je, true));
+                    je += 1;
                 }
 
                 if (m_currentNumberOfCharacter >= m_maxNumberOfCharacter)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static MiniGameMap;
 
 public class MapObjectSpawner : MonoBehaviour {
 
@@ -26,9 +27,9 @@ public class MapObjectSpawner : MonoBehaviour {
 
     private void Start()
     {
-        if(GetScreen.left < transform.position.x)
+        if(PNGetScreen.left < transform.position.x)
         {
-            if(GetScreen.right > transform.position.x)
+            if(PNGetScreen.right > transform.position.x)
             {
                 AddSpawner();
             }

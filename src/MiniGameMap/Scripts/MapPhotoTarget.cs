@@ -126,7 +126,7 @@ public class MapPhotoTarget : MonoBehaviour {
         {
             if(SceneManager.GetActiveScene().name == "MiniGameMapCastle")
             {
-                if (GetScreen.left > (transform.position.x + 1f) || GetScreen.right < (transform.position.x - 1f))
+                if (PNGetScreen.left > (transform.position.x + 1f) || PNGetScreen.right < (transform.position.x - 1f))
                 {
                     DisableObject();
                 }

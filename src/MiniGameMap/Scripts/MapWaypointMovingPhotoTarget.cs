@@ -103,7 +103,7 @@ public class MapWaypointMovingPhotoTarget : MapPhotoTarget {
     {
         yield return new WaitForSeconds(5);
 
-        while (GetScreen.left - 1 < transform.position.x && GetScreen.right + 1 > transform.position.x)
+        while (PNGetScreen.left - 1 < transform.position.x && PNGetScreen.right + 1 > transform.position.x)
         {
             yield return new WaitForSeconds(0.05f);
         }

@@ -45,6 +45,17 @@ public class CoinShopController : MonoBehaviour {
 
     public void BuyCoins(string SKU)
     {
+        FenveFen.BillingManager.Instance.Purchase(SKU, bought =>
+        {
+            if (!bought)
+                return;
+            if (SKU == FenveFen.BillingManager.Products.SKU_COINS_LITE)
+                AddCoins(coins_lite);
+            else if (SKU == FenveFen.BillingManager.Products.SKU_COINS_LARGE)
+                AddCoins(coins_large);
+            else if (SKU == FenveFen.BillingManager.Products.SKU_COINS_EXTRALARGE)
+                AddCoins(coins_extralarge);
+        });
     }
 
 

@@ -7,16 +7,12 @@ using UnityEngine;
 
 using DG.Tweening;
 using UnityEngine.UI;
-using PopupSystemView;
 using Spine.Unity;
 
 using FenveFen;
-using FenveFen.Purchase;
 
-using Extensions;
 
-using AdmobAdLib.OBTAVELApi;
-using FenveFen.AdsInterop;
+using static FenveFen.AdsInterop;
 using System.IO;
 
 public class MiniGameWardrobe : MiniGame
@@ -170,8 +166,8 @@ public class MiniGameWardrobe : MiniGame
 		m_currentNumberOfCharacter = 0;
 
 		InitCanvasSize();
-		m_LeftSide.transform.position = new Vector3(GetScreen.left, m_LeftSide.transform.position.y);
-		m_RightSide.transform.position = new Vector3(GetScreen.right, m_LeftSide.transform.position.y);
+		m_LeftSide.transform.position = new Vector3(PNGetScreen.left, m_LeftSide.transform.position.y);
+		m_RightSide.transform.position = new Vector3(PNGetScreen.right, m_LeftSide.transform.position.y);
 
 		m_IsTutorial = false;
 		Time.timeScale = 1f;

@@ -1,4 +1,4 @@
-using FenveFen.AdsInterop;
+using static FenveFen.AdsInterop;
 using UnityEngine;
 using UnityEngine.UI;
 

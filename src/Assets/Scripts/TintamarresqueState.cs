@@ -1,0 +1,6 @@
+public enum TintamarresqueState
+{
+    OnFloor,
+    Stool,
+    Simple
+}
