@@ -43,7 +43,7 @@ namespace DG.Tweening
             TweenManager.Invoke(onComplete);
         }
 
-        internal virtual void Kill(bool complete)
+        internal virtual void DoKill(bool complete)
         {
             if (!active) return;
             if (complete) TweenManager.Step(this, duration);
@@ -128,12 +128,12 @@ namespace DG.Tweening
             if (active && t >= duration) Finish();
         }
 
-        internal override void Kill(bool complete)
+        internal override void DoKill(bool complete)
         {
             if (!active) return;
-            base.Kill(complete);
+            base.DoKill(complete);
             foreach (Item item in items)
-                if (item.tween != null) item.tween.Kill(false);
+                if (item.tween != null) item.tween.DoKill(false);
         }
     }
 
@@ -214,7 +214,7 @@ namespace DG.Tweening
             foreach (Tween t in all)
             {
                 if (!t.active || t.owner != null) continue;
-                t.Kill(complete);
+                t.DoKill(complete);
                 killed++;
             }
             return killed;
@@ -286,7 +286,7 @@ namespace DG.Tweening
         /// <summary>Stops the tween; complete: first puts it at its end and calls OnComplete.</summary>
         public static void Kill(this Tween t, bool complete = false)
         {
-            if (t != null) t.Kill(complete);
+            if (t != null) t.DoKill(complete);
         }
 
         public static bool IsActive(this Tween t) { return t != null && t.active; }

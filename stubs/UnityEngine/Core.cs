@@ -76,6 +76,8 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value; }
         public static void DeleteKey(string key) { Values.Remove(key); }
+        /// <summary>Every saved key and value (for the host's prefs command).</summary>
+        public static IEnumerable<KeyValuePair<string, object>> All { get { return Values.OrderBy(kv => kv.Key).ToList(); } }
         public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()

@@ -182,6 +182,7 @@ namespace UnityEngine.EventSystems
         public Vector2 pressPosition;
         public Vector2 delta;
         public Vector2 scrollDelta;
+        public Camera pressEventCamera;
     }
 
     public class UIBehaviour : MonoBehaviour

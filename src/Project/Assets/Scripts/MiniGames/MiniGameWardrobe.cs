@@ -435,7 +435,7 @@ public class MiniGameWardrobe : MiniGame
 		frameCharacter.InitCostume(m_WardrobeCostumes[hintCurrentId]);
 		frameCharacter.animationController.skeleton.SetSkin(m_CharacterAnimationsStates[hintCurrentId]);
 		yield return new WaitForSeconds(4f);
-		StartCoroutine(Star(m_currentNumberOfCharacter));
+		StartCoroutine(Star(m_currentNumberOfCharacter, true));
 		m_currentNumberOfCharacter++;
 		AddCoins(25);
 		frameCanvas.SetActive(false);

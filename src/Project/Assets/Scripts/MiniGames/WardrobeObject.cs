@@ -13,6 +13,7 @@ public class WardrobeObject : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
     #endregion
 
     private WardrobeItem m_Item;
+    private bool m_IsPressed;
     private bool m_IsDragging;
     private bool m_IsScrolling;
 
@@ -91,21 +92,15 @@ public class WardrobeObject : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         if (!MiniGame.isActive || !MiniGameWardrobe.instance.wardrobeScrollRect.dragAllow || MiniGameWardrobe.instance.isDragging)
             return;
 
-        Vector2 delta = eventData.position - eventData.pressPosition;
-        if (Mathf.Abs(delta.x) > Mathf.Abs(delta.y))
-        {
-            m_IsScrolling = true;
-            MiniGameWardrobe.instance.wardrobeScrollRect.OnBeginDrag(eventData);
-            return;
-        }
-
-        m_IsDragging = true;
-        m_WardrobeSprite.gameObject.SetActive(false);
-        MiniGameWardrobe.instance.DragStart(dragItem);
+        m_IsPressed = true;
+        ChooseDrag(eventData);
     }
 
     public void OnDrag(PointerEventData eventData)
     {
+        if (m_IsPressed)
+            ChooseDrag(eventData);
+
         if (m_IsScrolling)
             MiniGameWardrobe.instance.wardrobeScrollRect.OnDrag(eventData);
         else if (m_IsDragging)
@@ -114,6 +109,7 @@ public class WardrobeObject : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        m_IsPressed = false;
         if (m_IsScrolling)
         {
             m_IsScrolling = false;
@@ -130,6 +126,29 @@ public class WardrobeObject : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 
         MiniGameWardrobe.instance.DragStop();
         m_WardrobeSprite.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Once the pointer moves: sideways scrolls the strip, otherwise the piece is taken
+    /// </summary>
+    private void ChooseDrag(PointerEventData eventData)
+    {
+        Vector2 delta = eventData.position - eventData.pressPosition;
+        if (delta == Vector2.zero)
+            return;
+
+        m_IsPressed = false;
+        if (Mathf.Abs(delta.x) > Mathf.Abs(delta.y))
+        {
+            m_IsScrolling = true;
+            MiniGameWardrobe.instance.wardrobeScrollRect.OnBeginDrag(eventData);
+        }
+        else
+        {
+            m_IsDragging = true;
+            m_WardrobeSprite.gameObject.SetActive(false);
+            MiniGameWardrobe.instance.DragStart(dragItem);
+        }
     }
     #endregion
 }
