@@ -510,6 +510,7 @@ public class MiniGameMakeUp : MiniGame
         yield return new WaitForSeconds(2.0f);
         CloseLeftDoor();
         yield return new WaitForSeconds(2.0f);
+        StartCoroutine(GameTimer());
         isActive = true;
     }
 
