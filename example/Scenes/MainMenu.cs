@@ -47,7 +47,7 @@ public static partial class World
         Set(skeleton, "_animationName", "Idle");
         Set(skeleton, "loop", true);
         GameObject canvas = Canvas();
-        var menu = Add<MainMenuController>(Go("MainMenuController"), "m_Flashlight", Image("Flashlight", canvas, 0, 0, Screen.width, Screen.height),
+        var menu = Add<MainMenuController>(Go("MainMenuController"), "m_Flashlight", Set(Image("Flashlight", canvas, 0, 0, Screen.width, Screen.height), "color", new Color(1, 1, 1, 0)),
             "m_CharacterAnimation", skeleton, "m_NextScene", Scenes.Cabinet);
         Button("Play", canvas, menu, "PlayMode", false, 0, -200);
         Button("PlayEasy", canvas, menu, "PlayMode", true, 200, -200);

@@ -21,12 +21,13 @@ public static partial class World
 
     static readonly string[] s_MakeUpSlots = { "HeadC", "Glasses", "Mustache", "Beard", "Neck" };
 
-    /// <summary>Both photo configurations: the photo button below the screen moves up to its finish mark.</summary>
-    static GameObject PhotoPanel(GameObject canvas, Component game, string method, out GameObject finish)
+    /// <summary>The studio games' photo button's panel: the configurations put the button below the screen
+    /// and move it up to the finish mark (on screen) when the picture is ready.</summary>
+    static GameObject PhotoPanel(GameObject canvas, out GameObject finish)
     {
         GameObject panel = Ui("PhotoPanel", canvas, 0, 300, 10, 10);
         finish = Ui("PhotoFinish", panel);
-        return Button("Photo", panel, game, method, null, 715, -1010).gameObject;
+        return panel;
     }
 
     [Scene(Scenes.MiniGameMakeUp)]
@@ -51,7 +52,7 @@ public static partial class World
         var flash = Add<SpriteRenderer>(Go("Flashlight"), "sprite", Art("Flashlight"), "color", new Color(1, 1, 1, 0));
         var game = Go("MiniGameMakeUp").AddComponent<global::MiniGameMakeUp>();
         GameObject finish;
-        GameObject photo = PhotoPanel(canvas, game, "DoPhoto", out finish);
+        GameObject photo = Button("Photo", PhotoPanel(canvas, out finish), game, "DoPhoto").gameObject;
         var config = Add<ConfigurationMakeUp>(Go("Configuration"), "m_Button", photo, "m_Finish", finish,
             "m_animation", Skeleton(Go("Photographer", null, 6, -3), "Tap", 0.5f, "Idle", 2f));
         Set(game, "m_RoomGameObjects", new[] { room });

@@ -23,7 +23,7 @@ public static partial class World
         foreach (string[] e in targets.Select(t => t.Split(' ')))
         {
             GameObject spawner = Go(e[0] + "Spawner", world, int.Parse(e[2]), -2);
-            var spawned = new[] { Target(e[0], e[1][0], spawner, 0) };
+            var spawned = new[] { Target(e[0], e[1][0], spawner) };
             Inactive(spawned[0].gameObject);
             if (e[1] == "D") Add<MapObjectDelaySpawner>(spawner, "m_SpawnObjects", spawned, "m_Cooldown", 10f);
             else Add<MapObjectSpawner>(Box(spawner, 2, 2, false).gameObject, "m_SpawnObjects", spawned);
@@ -47,7 +47,7 @@ public static partial class World
     }
 
     /// <summary>A target: a skeleton that idles and plays Happy when photographed, paying 20 coins in view, 10 at the screen's edge.</summary>
-    static MapPhotoTarget Target(string name, char kind, GameObject parent, float x)
+    static MapPhotoTarget Target(string name, char kind, GameObject parent, float x = 0)
     {
         GameObject go = Go(name, parent, x);
         Box(go, kind == 'L' ? 3 : 1.5f, 2, false);

@@ -32,6 +32,8 @@ public static class AudioController
     // a sequence stops once a newer stream or a stop took its source.
     private static readonly List<AudioSource> m_Streams = new List<AudioSource>();
     private static readonly Dictionary<AudioSource, int> m_StreamVersions = new Dictionary<AudioSource, int>();
+    // Stream numbers go on rising across ReleaseStreams, so that a sequence released is never taken for a newer one.
+    private static int m_LastStreamVersion;
     #endregion
 
     #region Sounds
@@ -227,9 +229,7 @@ public static class AudioController
     /// </summary>
     private static int NextStream(AudioSource source)
     {
-        int version;
-        m_StreamVersions.TryGetValue(source, out version);
-        version++;
+        int version = ++m_LastStreamVersion;
         m_StreamVersions[source] = version;
         if (!m_Streams.Contains(source))
         {
