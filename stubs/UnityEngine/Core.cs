@@ -257,10 +257,12 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        public static event Action<Scene> sceneUnloaded;
         public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveSceneName }; }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { return Engine.LoadSceneAsync(sceneName); }
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { Engine.LoadSceneAsync(sceneName).progress = 0.9f; }
         internal static void RaiseLoaded(string name) { if (sceneLoaded != null) sceneLoaded(new Scene { name = name }, LoadSceneMode.Single); }
-        internal static void Clear() { sceneLoaded = null; }
+        internal static void RaiseUnloaded(string name) { if (sceneUnloaded != null) sceneUnloaded(new Scene { name = name }); }
+        internal static void Clear() { sceneLoaded = null; sceneUnloaded = null; }
     }
 }

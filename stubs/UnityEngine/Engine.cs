@@ -63,6 +63,7 @@ namespace UnityEngine
             if (!s_Scenes.TryGetValue(name, out build)) throw new ArgumentException("No scene named " + name);
             foreach (GameObject go in s_Objects.Where(g => g.transform.parent == null && g.m_Scene != DontDestroyScene).ToList())
                 DestroyNow(go);
+            if (ActiveSceneName != "") SceneManagement.SceneManager.RaiseUnloaded(ActiveSceneName);
             ActiveSceneName = name;
             Log("scene", name);
             var before = new HashSet<GameObject>(s_Objects);

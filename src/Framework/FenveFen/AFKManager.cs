@@ -4,58 +4,34 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Runs the scene's idle action each time the player has been idle for IDLE_SPAN seconds
-/// (game time). Kept alive across scenes; made on first use of instance when no scene holds one.
+/// (game time). Kept alive across scenes.
 /// </summary>
 public class AFKManager : MonoBehaviour
 {
     #region Globals
     private const float IDLE_SPAN = 15f;
 
-    private static AFKManager m_Instance;
-
-    public static AFKManager instance
-    {
-        get
-        {
-            if (m_Instance == null)
-            {
-                m_Instance = new GameObject("AFKManager").AddComponent<AFKManager>();
-            }
-            return m_Instance;
-        }
-    }
+    public static AFKManager instance;
 
     private Action m_Action;
     private float m_IdleTime;
-
-    // True from Init until the next Update: the action was set by the scene loading now.
-    private bool m_IsActionNew;
     #endregion
 
     #region Monobehaviour
     void Awake()
     {
-        if (m_Instance != null && m_Instance != this)
-        {
-            Destroy(this);
-            return;
-        }
-        m_Instance = this;
+        instance = this;
         DontDestroyOnLoad(gameObject);
-        SceneManager.sceneLoaded += OnSceneLoaded;
+        SceneManager.sceneUnloaded += OnSceneUnloaded;
     }
 
     void OnDestroy()
     {
-        if (m_Instance == this)
-        {
-            SceneManager.sceneLoaded -= OnSceneLoaded;
-        }
+        SceneManager.sceneUnloaded -= OnSceneUnloaded;
     }
 
     void Update()
     {
-        m_IsActionNew = false;
         if (m_Action == null)
         {
             return;
@@ -77,7 +53,6 @@ public class AFKManager : MonoBehaviour
     public void Init(Action action)
     {
         m_Action = action;
-        m_IsActionNew = true;
         m_IdleTime = 0f;
     }
 
@@ -92,14 +67,11 @@ public class AFKManager : MonoBehaviour
 
     #region Events
     /// <summary>
-    /// Forgets the action of the scene left (one set by the new scene's Awake or Start stays).
+    /// The action belongs to the scene that set it: forgotten when that scene goes.
     /// </summary>
-    void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    void OnSceneUnloaded(Scene scene)
     {
-        if (!m_IsActionNew)
-        {
-            m_Action = null;
-        }
+        m_Action = null;
         m_IdleTime = 0f;
     }
     #endregion

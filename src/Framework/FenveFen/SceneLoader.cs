@@ -5,8 +5,7 @@ using UnityEngine.SceneManagement;
 namespace FenveFen
 {
     /// <summary>
-    /// Loads the scenes and reports the loading progress. Kept alive across scenes;
-    /// made on first use of Instance when no scene holds one.
+    /// Loads the scenes and reports the loading progress. Kept alive across scenes.
     /// </summary>
     public class SceneLoader : MonoBehaviour
     {
@@ -27,19 +26,7 @@ namespace FenveFen
         #endregion
 
         #region Globals
-        private static SceneLoader m_Instance;
-
-        public static SceneLoader Instance
-        {
-            get
-            {
-                if (m_Instance == null)
-                {
-                    m_Instance = new GameObject("SceneLoader").AddComponent<SceneLoader>();
-                }
-                return m_Instance;
-            }
-        }
+        public static SceneLoader Instance { get; private set; }
 
         public Scenes first_scene = Scenes.MainMenu;
         #endregion
@@ -47,12 +34,7 @@ namespace FenveFen
         #region Monobehaviour
         void Awake()
         {
-            if (m_Instance != null && m_Instance != this)
-            {
-                Destroy(this);
-                return;
-            }
-            m_Instance = this;
+            Instance = this;
             DontDestroyOnLoad(gameObject);
         }
         #endregion

@@ -19,13 +19,7 @@ namespace FenveFen
         /// </summary>
         public static T[] Shuffle<T>(this T[] array)
         {
-            for (int i = array.Length - 1; i > 0; i--)
-            {
-                int j = Random.Range(0, i + 1);
-                T tmp = array[i];
-                array[i] = array[j];
-                array[j] = tmp;
-            }
+            ShuffleItems(array);
             return array;
         }
 
@@ -34,14 +28,19 @@ namespace FenveFen
         /// </summary>
         public static List<T> Shuffle<T>(List<T> list)
         {
-            for (int i = list.Count - 1; i > 0; i--)
+            ShuffleItems(list);
+            return list;
+        }
+
+        private static void ShuffleItems<T>(IList<T> items)
+        {
+            for (int i = items.Count - 1; i > 0; i--)
             {
                 int j = Random.Range(0, i + 1);
-                T tmp = list[i];
-                list[i] = list[j];
-                list[j] = tmp;
+                T tmp = items[i];
+                items[i] = items[j];
+                items[j] = tmp;
             }
-            return list;
         }
 
         public static T ToEnum<T>(string value)
