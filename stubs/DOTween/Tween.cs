@@ -261,9 +261,6 @@ namespace DG.Tweening
         /// <summary>Runs the tween alongside the last thing added to the sequence.</summary>
         public static Sequence Join(this Sequence s, Tween t) { return s.Insert(s.LastAt, t, null); }
 
-        /// <summary>Runs the tween after everything added before it.</summary>
-        public static Sequence Append(this Sequence s, Tween t) { return s.Insert(s.End, t, null); }
-
         /// <summary>Calls back once everything added before it has ended.</summary>
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { return s.Insert(s.End, null, callback); }
     }

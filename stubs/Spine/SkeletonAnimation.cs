@@ -30,7 +30,6 @@ namespace Spine.Unity
         public SkeletonDataAsset skeletonDataAsset;
         [SerializeField] string _animationName;
         public bool loop;
-        public float timeScale = 1f;
 
         Spine.AnimationState m_State;
         Skeleton m_Skeleton;
@@ -98,7 +97,7 @@ namespace Spine.Unity
 
         void Update()
         {
-            state.Update(Time.deltaTime * timeScale);
+            state.Update(Time.deltaTime);
         }
     }
 }
