@@ -250,7 +250,7 @@ public class MapShopTests : GameTest
     [Fact]
     public void Push_NotificationsAreSetRepeatedAndCancelled_NewsWaitsForNews()
     {
-        Do("tap ObtavelPushService/News", "wait 0.2");
+        Do("tap Canvas/News", "wait 0.2");
         Assert.False(Saw("scene: Push"));
         ObtavelPushService.Instance.PSShowNotif(60, "Come back", "New photos");
         ObtavelPushService.Instance.PSNotifRepeating(60, 3600, "Daily", "Coins");
@@ -276,7 +276,7 @@ public class MapShopTests : GameTest
             Do("wait 0.1");
             Assert.True(Saw("push: news marked read") && Saw("www: https://pig.example/news.png"));
             Assert.Equal("True Sale|Coins for all", s_Got);
-            Do("tap ObtavelPushService/News", "wait 0.2");
+            Do("tap Canvas/News", "wait 0.2");
             Assert.True(Saw("scene: Push"));
             Vector3 corner = Find("Corner").transform.position;
             Assert.Equal(16f / 9f * 5f - 0.5f, corner.x, 3);

@@ -52,6 +52,7 @@ public static partial class World
         Button("Play", canvas, menu, "PlayMode", false, 0, -200);
         Button("PlayEasy", canvas, menu, "PlayMode", true, 200, -200);
         Button("CoinShop", canvas, menu, "LoadMoneyStore", null, 800, 450);
+        Button("News", canvas, canvas.AddComponent<PN_CanvasCompatibility>(), "NewsBtn", null, 850, 300);
         MenuPanels(canvas);
     }
 }

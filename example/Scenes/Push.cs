@@ -3,14 +3,11 @@ using UnityEngine;
 
 public static partial class World
 {
-    /// <summary>The push service, kept alive from the first scene on: it reads the news at start; its News
-    /// button opens the news view (scene Push) when there is news.</summary>
+    /// <summary>The push service, kept alive from the first scene on: it reads the news at start
+    /// (the menu's News button opens the news view, scene Push, when there is news).</summary>
     static partial void KeptAliveExtras()
     {
-        GameObject push = Canvas("ObtavelPushService");
-        push.AddComponent<ObtavelPushService>();
-        Button("News", push, push.AddComponent<PN_CanvasCompatibility>(), "NewsBtn", null, 850, 300);
-        Object.DontDestroyOnLoad(push);
+        Object.DontDestroyOnLoad(Go("ObtavelPushService").AddComponent<ObtavelPushService>());
     }
 
     /// <summary>The news view: Action opens the news' target, Menu goes back to the first scene; the close mark sits at the top right corner.</summary>
