@@ -15,12 +15,6 @@ public class AlbumDragPhoto : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
     private Vector3 m_StartPosition;
     private Tween m_ReturnTween;
 
-    #region Envelope
-    public AlbumPhotoSprite photo { get { return m_Photo; } }
-
-    public bool isRight { get { return m_IsRight; } }
-    #endregion
-
     #region Methods
     public void Init(int index)
     {

@@ -15,8 +15,6 @@ public class AlbumPhoto : MonoBehaviour
     private Image m_Image;
 
     #region Envelope
-    public AlbumPhotoSprite photo { get { return m_Photo; } }
-
     public bool isFilled { get { return m_IsFilled; } }
 
     public RectTransform rectTransform { get { return transform as RectTransform; } }
