@@ -12,7 +12,7 @@ public static class Host
 {
     public const float FrameTime = 1f / 30f;
 
-    public const string Help = "commands: tap PATH | drag PATH x0 y0 x1 y1 | touch x y | key NAME | wait SECONDS | scene NAME | ls [PATH] | prefs | quit";
+    public const string Help = "commands: tap PATH [x y] | drag PATH x0 y0 x1 y1 | touch x y | key NAME | wait SECONDS | scene NAME | ls [PATH] | prefs | quit";
 
     /// <summary>Starts the game afresh: the engine's state cleared, the scenes registered, the first scene loaded.</summary>
     public static void Start(int seed = 1, string prefsPath = null, int width = 1920, int height = 1080, Action setup = null)
@@ -43,7 +43,11 @@ public static class Host
         if (a.Length == 0 || a[0].StartsWith("#")) return true;
         switch (a[0])
         {
-            case "tap": Engine.Tap(Find(a[1])); Engine.Step(FrameTime); break;
+            case "tap":
+                if (a.Length > 3) Engine.Tap(Find(a[1]), new Vector2(F(a[2]), F(a[3])));
+                else Engine.Tap(Find(a[1]));
+                Engine.Step(FrameTime);
+                break;
             case "drag": Engine.Drag(Find(a[1]), new Vector2(F(a[2]), F(a[3])), new Vector2(F(a[4]), F(a[5]))); Engine.Step(FrameTime); break;
             case "touch":
                 Input.mousePosition = new Vector2(F(a[1]), F(a[2]));

@@ -168,7 +168,8 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt("Star_MakeUp", 5);
         PlayerPrefs.SetInt("Star_Hotel", 5);
         PlayerPrefs.SetInt("Unlock_Tintamarresque", 1);
-        Do("scene Studio", "tap Canvas/Rooms/Wedding/Locked", "tap Canvas/Rooms/Ghetto/Locked");
+        Do("scene Studio", "tap Canvas/Rooms/Wedding/Button", "tap Canvas/Rooms/Ghetto/Button", "wait 3");
+        Assert.True(Saw("input: tap on Canvas/Rooms/Ghetto/Button goes to Canvas/Rooms/Ghetto/Locked") && !Saw("scene: MiniGameMapGhetto"));
         Assert.True(Active("Canvas/Rooms/Wedding/Sprite") && !Active("Canvas/Rooms/Wedding/Locked") && PlayerPrefs.GetInt("Unlock_Wedding") == 1);
         Assert.True(Active("Canvas/Rooms/Ghetto/Locked") && Active("Canvas/Rooms/Tintamarresque/Locked") && !PlayerPrefs.HasKey("Unlock_Ghetto"));
     }
@@ -180,7 +181,7 @@ public class MenuTests : GameTest
         Do("tap Canvas/Settings/SettingsButton", "wait 0.3");
         Assert.Equal(Vector3.one, Find("Canvas/Settings/Pannel").transform.localScale);
         Assert.True(Active("Canvas/Settings/Blocker") && Saw("sound: Button - Click") && Saw("vibrate: the device vibrates"));
-        Do("tap " + Pannel + "Vibro", "tap " + Pannel + "Sounds", "tap Canvas/Settings/Blocker", "wait 0.3");
+        Do("tap " + Pannel + "Vibro", "tap " + Pannel + "Sounds", "tap Canvas/Settings/Blocker 100 100", "wait 0.3");
         Assert.False(Active("Canvas/Settings/Pannel") || Active("Canvas/Settings/Blocker"));
         Engine.Logged.Clear();
         Do("tap Canvas/Settings/SettingsButton");
@@ -223,6 +224,8 @@ public class MenuTests : GameTest
     [Fact]
     public void EscapeSlidesTheQuitPanelInCancelSlidesItOutOkQuits()
     {
+        Do("tap QuitCanvas/QuitPanel/OK");
+        Assert.True(Saw("input: tap on QuitCanvas/QuitPanel/OK: nothing takes it") && !Saw("quit: application quits"));
         Do("key Escape", "wait 0.3");
         Assert.True(Active("QuitCanvas/Back") && Find("QuitCanvas").GetComponent<GraphicRaycaster>().enabled);
         Assert.Equal(0.8f, Find("QuitCanvas/Back").GetComponent<Image>().color.a, 3);

@@ -23,7 +23,7 @@ public static partial class World
         GameObject album = Ui("Album", canvas, 0, 0, Screen.width, Screen.height);
         var pages = new GameObject[5];
         var places = new AlbumPhoto[20];
-        for (int p = 0; p < pages.Length; p++)
+        for (int p = pages.Length - 1; p >= 0; p--) // the first page lies on top
         {
             pages[p] = Ui("Page" + (p + 1), album, 0, 0, Screen.width, Screen.height);
             for (int i = 0; i < 8; i++) Image("Photo" + (i + 1), pages[p], -800 + 200 * (i % 2), 300 - 200 * (i / 2), 150, 150).gameObject.AddComponent<AlbumDragPhoto>();

@@ -46,11 +46,12 @@ public static partial class World
         Set(game, "m_BuyLevel", buy);
     }
 
-    /// <summary>A target: a skeleton that idles and plays Happy when photographed, paying 20 coins in view, 10 at the screen's edge.</summary>
+    /// <summary>A target: a skeleton that idles and plays Happy when photographed, paying 20 coins in view, 10 at the screen's edge.
+    /// A couple's bride and groom are caught through the couple's collider.</summary>
     static MapPhotoTarget Target(string name, char kind, GameObject parent, float x = 0)
     {
         GameObject go = Go(name, parent, x);
-        Box(go, kind == 'L' ? 3 : 1.5f, 2, false);
+        if (parent.GetComponent<Collider2D>() == null) Box(go, kind == 'L' ? 3 : 1.5f, 2, false);
         MapPhotoTarget t = kind == 'L' ? Add<MapPhotoTargetLink>(go, "m_LinkTargets", new[] { Target("Bride", 'S', go, -0.75f), Target("Groom", 'S', go, 0.75f) })
             : kind == 'M' ? Add<MapMovingPhotoTarget>(go, "m_MovingPosition", new Vector3(4, 0, 0), "m_MovingDuration", 6f)
             : kind == 'S' ? go.AddComponent<MapPhotoTarget>()

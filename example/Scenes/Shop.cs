@@ -35,6 +35,7 @@ public static partial class World
         ScrollRect scroll = Add<ScrollRect>(Ui("Scroll", items, 0, 0, 1600, 700), "vertical", false);
         GameObject content = Ui("Content", scroll.gameObject, 0, -200, 2400, 400); // where UIUpAlign puts it
         scroll.content = (RectTransform)content.transform;
+        content.AddComponent<HorizontalLayoutGroup>();
         UIUpAlign align = content.AddComponent<UIUpAlign>();
         Add<DragZone>(content, "m_TargetScrollRect", scroll);
         GameObject requisites = Inactive(Ui("Requisites", canvas, 0, 0, 1600, 700));

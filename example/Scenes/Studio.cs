@@ -25,7 +25,9 @@ public static partial class World
             rooms[i] = Ui(s_StudioRooms[i, 0], roomsParent, -800 + 160 * i, 0, 150, 300);
             Inactive(Image("Highlight", rooms[i]).gameObject);
             Button("Button", rooms[i], studio, s_StudioRooms[i, 1]);
-            Image("Sprite", rooms[i]).gameObject.SetActive(!locked);
+            Image sprite = Image("Sprite", rooms[i]);
+            sprite.raycastTarget = false;
+            sprite.gameObject.SetActive(!locked);
             if (locked) Button("Locked", rooms[i], studio, s_StudioRooms[i, 2]);
             else Inactive(Image("Locked", rooms[i]).gameObject);
             stars[i] = Stars(canvas, "Stars_" + s_StarKeys[i].Substring(5))[0].transform.parent.gameObject;

@@ -8,12 +8,13 @@ public static partial class World
     /// <summary>The pictures: where each of the three friends stands (by stool), F on the floor, S on the stool.</summary>
     static readonly string[] s_TintamarresquePictures = { "SFF", "FSF", "FFS", "SSF", "SFS", "FSS" };
 
-    /// <summary>A picture prefab of the strip: its layout size, the Tintamarresque and the Image child it shows.</summary>
+    /// <summary>A picture prefab of the strip: its frame (taps land there while the picture is slid out), its layout size,
+    /// the Tintamarresque and the Image child it shows.</summary>
     static GameObject TintamarresquePicture(string name, float w, float h)
     {
         return Engine.Prefab(() =>
         {
-            GameObject picture = Ui(name, null, 0, 0, w, h);
+            GameObject picture = Image(name, null, 0, 0, w, h).gameObject;
             Add<LayoutElement>(picture, "preferredWidth", w, "preferredHeight", h);
             Add<Tintamarresque>(picture, "m_Image", Image("Image", picture, 0, 0, w, h));
             return picture;
@@ -56,7 +57,7 @@ public static partial class World
         var toggle = Add<Toggle>(hold, "m_IsOn", true);
         GameObject finish;
         GameObject photo = Image("Photo", PhotoPanel(canvas, out finish)).gameObject;
-        photo.AddComponent<ButtonCreatePhotoTintamaresque>();
+        Box(photo, 100, 100, false).gameObject.AddComponent<ButtonCreatePhotoTintamaresque>();
         var game = Go("MiniGameTintamarresque").AddComponent<global::MiniGameTintamarresque>();
         Set(game, "m_TintamarresqueCharactersDB", friends);
         Set(game, "m_TintamarresqueDB", db);

@@ -56,7 +56,7 @@ public static partial class World
         GameObject frame = Inactive(Ui("Frame", canvas, 0, 0, 700, 700));
         GameObject finish;
         GameObject photo = Image("Photo", PhotoPanel(canvas, out finish)).gameObject;
-        photo.AddComponent<ButtonCreatePhotoWardrobe>();
+        Box(photo, 100, 100, false).gameObject.AddComponent<ButtonCreatePhotoWardrobe>();
         var game = Go("MiniGameWardrobe").AddComponent<global::MiniGameWardrobe>();
         Set(game, "hintsGO", hints.transform);
         Set(game, "hintCount", 3);
@@ -77,7 +77,7 @@ public static partial class World
         Set(game, "m_LeftDoor", Skeleton(Go("LeftDoor", null, -7.5f, -2), "Open", 1f, "Close", 1f));
         Set(game, "m_RightDoor", Skeleton(Go("RightDoor", null, 4, -2), "Open", 1f, "Close", 1f));
         Set(game, "m_PeppaAnimation", Skeleton(Go("Peppa", null, -3, -3), "Happy", 1f, "IdleLong1", 3f));
-        Set(game, "m_Flashlight", Add<Image>(Ui("Flashlight", canvas, 0, 0, 1920, 1080), "color", new Color(1, 1, 1, 0)));
+        Set(game, "m_Flashlight", Add<Image>(Ui("Flashlight", canvas, 0, 0, 1920, 1080), "color", new Color(1, 1, 1, 0), "raycastTarget", false));
         Set(game, "m_DefaultCostumes", defaults);
         Set(game, "m_GUICamera", camera);
         Set(game, "m_BackgroundCanvas", background.transform);

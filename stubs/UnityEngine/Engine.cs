@@ -356,6 +356,8 @@ namespace UnityEngine
             }
             if (OnTick != null) OnTick();
             Triggers();
+            foreach (UI.LayoutGroup g in s_Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.m_Components.OfType<UI.LayoutGroup>()).ToList())
+                if (g.enabled) g.Arrange();
             Render();
             ResumeCoroutines(true);
             foreach (Object o in s_PendingDestroy.ToList()) DestroyNow(o);
@@ -433,9 +435,54 @@ namespace UnityEngine
             return cam != null ? (Vector2)cam.WorldToScreenPoint(go.transform.position) : Vector2.zero;
         }
 
+        /// <summary>The topmost raycast target at the screen point, on a canvas whose GraphicRaycaster is enabled (what is later in the hierarchy draws on top).</summary>
+        static GameObject UiHit(Vector2 at)
+        {
+            UI.Graphic hit = Roots().SelectMany(r => r.GetComponentsInChildren<UI.Graphic>())
+                .LastOrDefault(g => g.raycastTarget && g.enabled && g.rectTransform != null && g.rectTransform.worldRect.Contains(at) && Raycasts(g.transform));
+            return hit != null ? hit.gameObject : null;
+        }
+
+        static bool Raycasts(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                if (t.GetComponent<Canvas>() != null)
+                {
+                    UI.GraphicRaycaster raycaster = t.GetComponent<UI.GraphicRaycaster>();
+                    return raycaster != null && raycaster.enabled;
+                }
+            return false;
+        }
+
+        /// <summary>The 2D collider at the screen point nearest the camera (canvas units are screen pixels): OnMouseDown goes to its object.</summary>
+        static GameObject ColliderHit(Vector2 at)
+        {
+            Camera cam = Camera.main;
+            Vector2 world = cam != null ? (Vector2)cam.ScreenToWorldPoint(at) : at;
+            Collider2D hit = Roots().SelectMany(r => r.GetComponentsInChildren<Collider2D>()).Reverse()
+                .Where(c => c.enabled && c.OverlapPoint(c.transform is RectTransform ? at : world))
+                .OrderBy(c => c.transform.position.z).FirstOrDefault();
+            return hit != null ? hit.gameObject : null;
+        }
+
+        /// <summary>Says where input at the named object went when it landed on none of it, or that nothing took it.</summary>
+        static void Landed(string kind, GameObject named, params GameObject[] hits)
+        {
+            var taken = hits.Where(g => g != null).ToList();
+            if (taken.Count == 0) Log("input", kind + " on " + PathOf(named.transform) + ": nothing takes it");
+            else if (!taken.Any(g => Within(g.transform, named.transform)))
+                Log("input", kind + " on " + PathOf(named.transform) + " goes to " + string.Join(", ", taken.Select(g => PathOf(g.transform))));
+        }
+
+        static bool Within(Transform t, Transform ancestor)
+        {
+            for (; t != null; t = t.parent) if (t == ancestor) return true;
+            return false;
+        }
+
         static GameObject Handler<T>(GameObject go)
         {
-            for (Transform t = go.transform; t != null; t = t.parent)
+            for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
                 if (t.gameObject.m_Components.Any(c => c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled)))
                     return t.gameObject;
             return null;
@@ -452,28 +499,34 @@ namespace UnityEngine
                 }
         }
 
-        /// <summary>A tap on the object: pointer down, mouse down, pointer up and click, as a player's finger gives them.</summary>
+        /// <summary>A tap at the object's screen point, as a player's finger gives it: pointer down, up and click to the topmost
+        /// raycast target there and up to the handlers in its parents, mouse down to the collider there.</summary>
         public static void Tap(GameObject go) { Tap(go, ScreenPoint(go)); }
         public static void Tap(GameObject go, Vector2 at)
         {
             if (!go.activeInHierarchy) { Log("input", "not active: " + PathOf(go.transform)); return; }
             Input.mousePosition = at;
+            GameObject hit = UiHit(at), body = ColliderHit(at);
+            Landed("tap", go, hit, body);
             var data = new PointerEventData { position = at, pressPosition = at };
-            Execute<IPointerDownHandler>(Handler<IPointerDownHandler>(go), h => h.OnPointerDown(data));
-            foreach (Component c in go.m_Components.ToList())
-                if (s_Enabled.Contains(c)) Call(c, "OnMouseDown");
-            Execute<IPointerUpHandler>(Handler<IPointerUpHandler>(go), h => h.OnPointerUp(data));
-            Execute<IPointerClickHandler>(Handler<IPointerClickHandler>(go), h => h.OnPointerClick(data));
+            Execute<IPointerDownHandler>(Handler<IPointerDownHandler>(hit), h => h.OnPointerDown(data));
+            if (body != null)
+                foreach (Component c in body.m_Components.ToList())
+                    if (s_Enabled.Contains(c)) Call(c, "OnMouseDown");
+            Execute<IPointerUpHandler>(Handler<IPointerUpHandler>(hit), h => h.OnPointerUp(data));
+            Execute<IPointerClickHandler>(Handler<IPointerClickHandler>(hit), h => h.OnPointerClick(data));
         }
 
-        /// <summary>A drag from one screen point to another, over some frames.</summary>
+        /// <summary>A drag from one screen point to another, over some frames, taken by the topmost raycast target at the object's screen point.</summary>
         public static void Drag(GameObject go, Vector2 from, Vector2 to, int steps = 5)
         {
             if (!go.activeInHierarchy) { Log("input", "not active: " + PathOf(go.transform)); return; }
+            GameObject hit = UiHit(ScreenPoint(go));
+            Landed("drag", go, hit);
             var data = new PointerEventData { position = from, pressPosition = from };
             Input.mousePosition = from;
-            Execute<IPointerDownHandler>(Handler<IPointerDownHandler>(go), h => h.OnPointerDown(data));
-            GameObject target = Handler<IDragHandler>(go);
+            Execute<IPointerDownHandler>(Handler<IPointerDownHandler>(hit), h => h.OnPointerDown(data));
+            GameObject target = Handler<IDragHandler>(hit);
             Execute<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
             for (int i = 1; i <= steps; i++)
             {
@@ -485,7 +538,7 @@ namespace UnityEngine
                 Execute<IDragHandler>(target, h => h.OnDrag(data));
             }
             Execute<IEndDragHandler>(target, h => h.OnEndDrag(data));
-            Execute<IPointerUpHandler>(Handler<IPointerUpHandler>(go), h => h.OnPointerUp(data));
+            Execute<IPointerUpHandler>(Handler<IPointerUpHandler>(hit), h => h.OnPointerUp(data));
         }
 
         public static void Key(KeyCode key) { Input.Press(key); }

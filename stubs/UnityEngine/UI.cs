@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's UI: RectTransform, Canvas, events, the EventSystems
 // handler interfaces and the UnityEngine.UI components the scripts use. Nothing is drawn;
-// the host delivers taps and drags to the handlers on the object it names.
+// the engine delivers taps and drags to the topmost raycast target at their point (Engine.Tap, Engine.Drag).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -346,14 +346,55 @@ namespace UnityEngine.UI
     public abstract class LayoutGroup : UIBehaviour
     {
         public RectOffset padding = new RectOffset();
+
+        /// <summary>Places the active children (the layout system does it before drawing).</summary>
+        internal abstract void Arrange();
+
+        protected IEnumerable<RectTransform> Children() { return transform.m_Children.OfType<RectTransform>().Where(c => c.gameObject.activeSelf).ToList(); }
+
+        protected Rect Area { get { return ((RectTransform)transform).rect; } }
+
+        /// <summary>Puts the child's upper left corner at the offset from the padded upper left corner.</summary>
+        protected void Place(RectTransform child, Vector2 offset)
+        {
+            Vector2 size = child.rect.size;
+            child.localPosition = new Vector3(Area.xMin + padding.left + offset.x + size.x * child.pivot.x,
+                Area.yMax - padding.top - offset.y - size.y * (1 - child.pivot.y), child.localPosition.z);
+        }
     }
 
-    public class HorizontalLayoutGroup : LayoutGroup { public float spacing; }
+    /// <summary>Children in a row.</summary>
+    public class HorizontalLayoutGroup : LayoutGroup
+    {
+        public float spacing;
 
+        internal override void Arrange()
+        {
+            float x = 0;
+            foreach (RectTransform child in Children())
+            {
+                Place(child, new Vector2(x, 0));
+                x += child.rect.width + spacing;
+            }
+        }
+    }
+
+    /// <summary>Cells in rows as wide as the rectangle holds.</summary>
     public class GridLayoutGroup : LayoutGroup
     {
         public Vector2 cellSize = new Vector2(100, 100);
         public Vector2 spacing;
+
+        internal override void Arrange()
+        {
+            int columns = Math.Max(1, (int)((Area.width - padding.left - padding.right + spacing.x) / (cellSize.x + spacing.x)));
+            int i = 0;
+            foreach (RectTransform child in Children())
+            {
+                Place(child, new Vector2(i % columns * (cellSize.x + spacing.x), i / columns * (cellSize.y + spacing.y)));
+                i++;
+            }
+        }
     }
 
     public class ContentSizeFitter : UIBehaviour
