@@ -191,15 +191,6 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { 0, 0 }, new[] { PlayerPrefs.GetInt("sounds_enabled"), PlayerPrefs.GetInt("vibro_enabled") });
     }
 
-    [Fact]
-    public void MusicSettingOffStopsTheMusicAndKeepsTheMenuSilent()
-    {
-        GameSettings.EnableMusic(false);
-        Assert.True(Saw("stop: GameBackground"));
-        Restart();
-        Assert.False(Saw("music: GameBackground"));
-    }
-
     // Job 10
     [Fact]
     public void ChoosingALanguageSavesItSwapsTheFlagAndRenamesItemsAndVoices()

@@ -144,17 +144,27 @@ namespace UnityEngine
         public static void Vibrate() { Engine.Log("vibrate", "the device vibrates"); }
     }
 
-    /// <summary>Loads art by path; the stand-in has no art and gives blank placeholders.</summary>
+    /// <summary>
+    /// Loads assets by path: text from the game's Resources folder copied beside its build;
+    /// the stand-in has no art and gives blank placeholders.
+    /// </summary>
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object
         {
+            if (typeof(T) == typeof(TextAsset)) return (T)(Object)new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt")));
             string name = path.Substring(path.LastIndexOf('/') + 1);
             if (typeof(T) == typeof(AudioClip)) return (T)(Object)new AudioClip(name, AudioClip.placeholderLength);
             if (typeof(T) == typeof(Sprite)) return (T)(Object)Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
             if (typeof(T) == typeof(Texture2D)) return (T)(Object)new Texture2D(4, 4);
             return null;
         }
+    }
+
+    public class TextAsset : Object
+    {
+        public string text { get; private set; }
+        public TextAsset(string text) { this.text = text; }
     }
 
     public class AsyncOperation : YieldInstruction

@@ -6,7 +6,7 @@ using UnityEngine;
 /// Plays the game's music and sounds (clips from LanguageAudio). Music and sounds play on
 /// sources of one kept-alive GameObject made on first use; streams play on the caller's own
 /// AudioSource. Sounds and streams play only while sounds are enabled, music while music is
-/// enabled; the lengths are returned either way.
+/// enabled; the length of a row of sounds is returned either way.
 /// </summary>
 public static class AudioController
 {
@@ -23,7 +23,6 @@ public static class AudioController
     private static CoroutineRunner m_Runner;
     private static AudioSource m_MusicSource;
     private static readonly List<AudioSource> m_SoundSources = new List<AudioSource>();
-    private static string m_MusicName;
 
     // Bumped by StopSound: sound sequences started before stop.
     private static int m_SoundsVersion;
@@ -37,22 +36,12 @@ public static class AudioController
     #endregion
 
     #region Sounds
-    /// <summary>
-    /// Plays the sound; returns its length (0 for an empty name).
-    /// </summary>
-    public static float PlaySound(string name)
+    public static void PlaySound(string name)
     {
-        if (string.IsNullOrEmpty(name))
+        if (!string.IsNullOrEmpty(name) && GameSettings.IsSoundsEnabled())
         {
-            return 0f;
+            PlayOnFreeSource(LanguageAudio.GetSoundByName(name));
         }
-
-        AudioClip clip = LanguageAudio.GetSoundByName(name);
-        if (GameSettings.IsSoundsEnabled())
-        {
-            PlayOnFreeSource(clip);
-        }
-        return clip.length;
     }
 
     /// <summary>
@@ -62,7 +51,8 @@ public static class AudioController
     {
         AudioClip[] clips = GetClips(names);
         Init();
-        m_Runner.StartCoroutine(PlaySoundsInTurn(clips, delay, m_SoundsVersion));
+        int version = m_SoundsVersion;
+        m_Runner.StartCoroutine(PlayInTurn(clips, delay, () => version == m_SoundsVersion, PlayOnFreeSource));
         return GetLength(clips, delay);
     }
 
@@ -75,22 +65,6 @@ public static class AudioController
         for (int i = 0; i < m_SoundSources.Count; i++)
         {
             m_SoundSources[i].Stop();
-        }
-    }
-
-    private static IEnumerator PlaySoundsInTurn(AudioClip[] clips, float delay, int version)
-    {
-        for (int i = 0; i < clips.Length; i++)
-        {
-            if (version != m_SoundsVersion)
-            {
-                yield break;
-            }
-            if (clips[i] != null && GameSettings.IsSoundsEnabled())
-            {
-                PlayOnFreeSource(clips[i]);
-            }
-            yield return m_Runner.StartCoroutine(WaitForClip(clips[i], delay));
         }
     }
 
@@ -111,26 +85,17 @@ public static class AudioController
             source = m_Runner.gameObject.AddComponent<AudioSource>();
             m_SoundSources.Add(source);
         }
-        source.clip = clip;
-        source.loop = false;
-        source.Play();
+        Play(source, clip, false);
     }
     #endregion
 
     #region Music
     /// <summary>
-    /// Plays the music looped (unless it is playing already); the name is remembered
-    /// so that switching music back on plays it again.
+    /// Plays the music looped (unless it is playing already).
     /// </summary>
     public static void PlayMusic(string name)
     {
-        if (string.IsNullOrEmpty(name))
-        {
-            return;
-        }
-
-        m_MusicName = name;
-        if (!GameSettings.IsMusicEnabled())
+        if (string.IsNullOrEmpty(name) || !GameSettings.IsMusicEnabled())
         {
             return;
         }
@@ -141,30 +106,7 @@ public static class AudioController
         {
             return;
         }
-        m_MusicSource.clip = clip;
-        m_MusicSource.loop = true;
-        m_MusicSource.Play();
-    }
-
-    /// <summary>
-    /// Follows the music setting: plays the last music again when on, stops it when off.
-    /// </summary>
-    public static void UpdateMusic()
-    {
-        if (m_MusicName == null)
-        {
-            return;
-        }
-
-        if (GameSettings.IsMusicEnabled())
-        {
-            PlayMusic(m_MusicName);
-        }
-        else
-        {
-            Init();
-            m_MusicSource.Stop();
-        }
+        Play(m_MusicSource, clip, true);
     }
     #endregion
 
@@ -183,22 +125,19 @@ public static class AudioController
         NextStream(source);
         if (GameSettings.IsSoundsEnabled())
         {
-            source.clip = clip;
-            source.loop = loop;
-            source.Play();
+            Play(source, clip, loop);
         }
     }
 
     /// <summary>
-    /// Plays the clips on the source one after another, delay seconds apart
-    /// (the whole row again and again when loop).
+    /// Plays the clips on the source one after another, delay seconds apart.
     /// </summary>
     public static void PlayStream(AudioSource source, string[] names, float delay = 0, bool loop = false)
     {
         AudioClip[] clips = GetClips(names);
         int version = NextStream(source);
         Init();
-        m_Runner.StartCoroutine(PlayStreamInTurn(source, clips, delay, loop, version));
+        m_Runner.StartCoroutine(PlayInTurn(clips, delay, () => IsCurrentStream(source, version), clip => Play(source, clip, false)));
     }
 
     public static void StopStream(AudioSource source)
@@ -243,28 +182,6 @@ public static class AudioController
         int current;
         return source != null && m_StreamVersions.TryGetValue(source, out current) && current == version;
     }
-
-    private static IEnumerator PlayStreamInTurn(AudioSource source, AudioClip[] clips, float delay, bool loop, int version)
-    {
-        do
-        {
-            for (int i = 0; i < clips.Length; i++)
-            {
-                if (!IsCurrentStream(source, version))
-                {
-                    yield break;
-                }
-                if (clips[i] != null && GameSettings.IsSoundsEnabled())
-                {
-                    source.clip = clips[i];
-                    source.loop = false;
-                    source.Play();
-                }
-                yield return m_Runner.StartCoroutine(WaitForClip(clips[i], delay));
-            }
-        }
-        while (loop);
-    }
     #endregion
 
     #region Helpers
@@ -281,6 +198,33 @@ public static class AudioController
         m_MusicSource = root.AddComponent<AudioSource>();
         m_MusicSource.loop = true;
         m_SoundSources.Clear();
+    }
+
+    private static void Play(AudioSource source, AudioClip clip, bool loop)
+    {
+        source.clip = clip;
+        source.loop = loop;
+        source.Play();
+    }
+
+    /// <summary>
+    /// Plays the clips one after another while the row is current (each when sounds are enabled),
+    /// waiting each clip's length and the delay.
+    /// </summary>
+    private static IEnumerator PlayInTurn(AudioClip[] clips, float delay, System.Func<bool> isCurrent, System.Action<AudioClip> play)
+    {
+        for (int i = 0; i < clips.Length; i++)
+        {
+            if (!isCurrent())
+            {
+                yield break;
+            }
+            if (clips[i] != null && GameSettings.IsSoundsEnabled())
+            {
+                play(clips[i]);
+            }
+            yield return m_Runner.StartCoroutine(WaitForClip(clips[i], delay));
+        }
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace FenveFen
 {
     /// <summary>
-    /// Keeps the open external links; opening one closes the other non-static ones.
+    /// Keeps the open external links.
     /// </summary>
     public class ExternalLinksManager
     {
@@ -28,17 +28,6 @@ namespace FenveFen
         #region Methods
         public void AddLink(IExternalLink link)
         {
-            // Closing a view may delete its link, so walk over a copy.
-            List<IExternalLink> others = new List<IExternalLink>(m_Links);
-            for (int i = 0; i < others.Count; i++)
-            {
-                if (others[i] != link && !others[i].IsStatic)
-                {
-                    m_Links.Remove(others[i]);
-                    ((IExternalLinkView)others[i]).Show(false);
-                }
-            }
-
             if (!m_Links.Contains(link))
             {
                 m_Links.Add(link);

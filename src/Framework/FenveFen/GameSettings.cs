@@ -26,13 +26,9 @@ public static class GameSettings
     #endregion
 
     #region Music
-    /// <summary>
-    /// Saves the setting; off stops the music playing, on plays it again.
-    /// </summary>
     public static void EnableMusic(bool param)
     {
         SetFlag(MUSIC_KEY, param);
-        AudioController.UpdateMusic();
     }
 
     public static bool IsMusicEnabled()

@@ -1,7 +1,7 @@
 namespace FenveFen
 {
     /// <summary>
-    /// Shows or closes the view; ExternalLinksManager calls Show(false) to close it.
+    /// Shows or closes the view.
     /// </summary>
     public interface IExternalLinkView
     {

@@ -1,15 +1,15 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
+using UnityEngine;
 
 /// <summary>
-/// The game's strings in the current language, read from the embedded Strings.txt:
+/// The game's strings in the current language, read from Resources/Strings.txt:
 /// lines of "alias;text;text...", the first line naming the language code of each column.
 /// </summary>
 public static class LocalizationManager
 {
     #region Globals
-    private const string STRINGS_RESOURCE = "Strings.txt";
+    private const string STRINGS_RESOURCE = "Strings";
     private const char SEPARATOR = ';';
 
     // language code -> alias -> text
@@ -38,8 +38,7 @@ public static class LocalizationManager
     private static void Load()
     {
         m_Strings = new Dictionary<string, Dictionary<string, string>>();
-        using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(STRINGS_RESOURCE))
-        using (StreamReader reader = new StreamReader(stream))
+        using (StringReader reader = new StringReader(Resources.Load<TextAsset>(STRINGS_RESOURCE).text))
         {
             string[] codes = reader.ReadLine().Split(SEPARATOR);
             for (int i = 1; i < codes.Length; i++)
