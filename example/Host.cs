@@ -74,8 +74,29 @@ public static class Host
         Text text = t.GetComponent<Text>();
         TextMesh mesh = t.GetComponent<TextMesh>();
         string shown = text != null ? " \"" + text.text + "\"" : mesh != null ? " \"" + mesh.text + "\"" : "";
+        Vector3 s = t.localScale;
+        if (s != Vector3.one) shown += string.Format(CultureInfo.InvariantCulture, " scale {0:0.###} x {1:0.###}", s.x, s.y);
+        Image image = t.GetComponent<Image>();
+        SpriteRenderer renderer = t.GetComponent<SpriteRenderer>();
+        Sprite sprite = image != null ? image.sprite : renderer != null ? renderer.sprite : null;
+        if (sprite != null && !string.IsNullOrEmpty(sprite.name)) shown += " sprite " + sprite.name;
+        if (sprite != null && sprite.texture != null) shown += Transparent(sprite.texture);
         Console.WriteLine(new string(' ', 2 * depth) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + shown);
         for (int i = 0; i < t.childCount; i++) List(t.GetChild(i), depth + 1);
+    }
+
+    /// <summary>How many of the texture's pixels are transparent and their box, or nothing when none is.</summary>
+    static string Transparent(Texture2D texture)
+    {
+        int count = 0, x0 = texture.width, y0 = texture.height, x1 = -1, y1 = -1;
+        for (int y = 0; y < texture.height; y++)
+            for (int x = 0; x < texture.width; x++)
+                if (texture.GetPixel(x, y).a == 0)
+                {
+                    count++;
+                    x0 = Math.Min(x0, x); x1 = Math.Max(x1, x); y0 = Math.Min(y0, y); y1 = Math.Max(y1, y);
+                }
+        return count == 0 ? "" : " transparent " + count + " in x " + x0 + ".." + x1 + ", y " + y0 + ".." + y1;
     }
 
     public static int Main(string[] args)
@@ -93,7 +114,7 @@ public static class Host
         }
         Engine.Output = s => Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "[{0,7:0.00}] {1}", Time.unscaledTime, s));
         Console.WriteLine(Help);
-        Start(seed, prefs, width, height, () => { if (news != null) Push.PushService.Post(news[0], news[1], news[2]); });
+        Start(seed, prefs, width, height, () => { if (news != null) Push.PushService.Post(news[0], news[1], news[2], true, news[3]); });
         string line;
         while ((line = Console.ReadLine()) != null)
         {

@@ -93,7 +93,7 @@ public class MapShopTests : GameTest
         Assert.NotEqual(Color.white, Find("Canvas/UI/Studio/Panel/Items/Item1").GetComponent<Image>().color);
         Do("tap Canvas/UI/Studio/Panel/Shop", "wait 0.2");
         Assert.True(Saw("scene: Shop"));
-        Assert.Equal(new[] { "flash" }, Find("Canvas/Items/Scroll/Content").GetComponentsInChildren<ShopItemObject>().Select(i => i.transform.Find("Name").GetComponent<Text>().text));
+        Assert.Equal(new[] { "Flash" }, Find("Canvas/Items/Scroll/Content").GetComponentsInChildren<ShopItemObject>().Select(i => i.transform.Find("Name").GetComponent<Text>().text));
         Assert.Equal(1, Find("Canvas/Requisites/Content").transform.childCount);
         Prefs("Item_2", 1);
         Do("tap Canvas/Back", "wait 0.2", "tap Canvas/UI/Studio", "wait 1.2");
@@ -167,7 +167,7 @@ public class MapShopTests : GameTest
         Do("tap Canvas/Items/Scroll/Content/#1", "tap Canvas/Popup/Buy", "tap Canvas/Items/Scroll/Content/#1", "tap Canvas/Popup/Buy");
         Assert.Equal(3, PlayerPrefs.GetInt("Item_1"));
         Assert.Equal(0, Player.instance.coins);
-        Assert.Equal("flash", Find("Canvas/Items/Scroll/Content/#1/Name").GetComponent<Text>().text);
+        Assert.Equal("Flash", Find("Canvas/Items/Scroll/Content/#1/Name").GetComponent<Text>().text);
         Assert.Equal(1, Find("Canvas/Requisites/Content").transform.childCount);
     }
 

@@ -113,16 +113,19 @@ public class RoomGamesTests : GameTest
     }
 
     // Bath: the picture (400x300 at the screen's bottom left) loses a 20x20 block at each drag point; the backdrops fit 1920x1080.
+    // Read from what `ls` prints.
     [Fact]
     public void Bath_DragClearsBlocksAndBackdropsFillTheScreenOnTheirAxes()
     {
         Do("scene BathEraser", "drag Canvas/Bath 50 50 150 50");
-        Texture2D t = Img("Canvas/Bath").sprite.texture;
-        Assert.Equal(0f, t.GetPixel(70, 50).a);
-        Assert.Equal(0f, t.GetPixel(169, 69).a);
-        Assert.Equal(1f, t.GetPixel(69, 50).a);
-        Assert.Equal(1f, t.GetPixel(100, 70).a);
-        Vector3 back = Find("Backdrop").transform.localScale, floor = Find("Floor").transform.localScale;
-        Assert.Equal(new[] { 1.778, 2, 1.778, 0.5 }, new[] { back.x, back.y, floor.x, floor.y }.Select(v => System.Math.Round(v, 3)));
+        var shown = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(shown);
+        try { Do("ls"); }
+        finally { System.Console.SetOut(console); }
+        string[] lines = shown.ToString().Split(System.Environment.NewLine);
+        Assert.Contains("Backdrop scale 1.778 x 2 sprite bath_backdrop", lines);
+        Assert.Contains("Floor scale 1.778 x 0.5 sprite bath_floor", lines);
+        Assert.Contains("  Bath transparent 2000 in x 70..169, y 50..69", lines);
     }
 }

@@ -5,6 +5,7 @@ using UnityEngine;
 public static partial class World
 {
     static readonly string[] s_ItemAliases = { "tripod", "lens", "flash", "umbrella", "reflector", "battery", "costumes", "frame" };
+    static readonly string[] s_ItemNames = { "Tripod", "Lens", "Flash", "Umbrella", "Reflector", "Battery", "Costumes", "Frame" };
     static readonly int[] s_ItemPrices = { 100, 150, 200, 250, 300, 400, 200, 500 };
     static readonly int[] s_ItemMaxStates = { 0, 3, 0, 0, 0, 0, 3, 0 };
 
@@ -13,7 +14,7 @@ public static partial class World
     {
         var items = new Item[s_ItemAliases.Length];
         for (int i = 0; i < items.Length; i++)
-            items[i] = New<Item>("m_ID", i, "m_Alias", s_ItemAliases[i], "m_Name", s_ItemAliases[i], "m_Sprite", Art("item_" + s_ItemAliases[i]),
+            items[i] = New<Item>("m_ID", i, "m_Alias", s_ItemAliases[i], "m_Name", s_ItemNames[i], "m_Sprite", Art("item_" + s_ItemAliases[i]),
                 "m_Price", s_ItemPrices[i], "m_Sounds", new[] { "hp-" + (53 + i) }, "m_MaxState", s_ItemMaxStates[i]);
         var costumes = new CharacterCostume[4];
         for (int c = 0; c < costumes.Length; c++)
