@@ -239,16 +239,20 @@ public class MenuTests : GameTest
     public void ASceneButtonPlaysItsSoundThenTheLoadShowsItsProgress()
     {
         Image indicator = Find("SceneLoader/LoadingCanvas/LoadingIndicator").GetComponent<Image>();
+        GameObject spinner = Find("SceneLoader/LoadingCanvas/FadeContent/Spinner");
         Do("scene Studio");
-        Assert.False(Active("SceneLoader/LoadingCanvas/FadeContent/Spinner"));
-        var fills = new List<float>();
-        SceneLoader.ProgressCallback watch = p => fills.Add(indicator.fillAmount);
-        SceneLoader.OnLoadProgressChange += watch;
+        var seen = new List<string>(); // the loading view each frame: hidden, or its fill and whether the spinner shows
+        System.Action watch = () =>
+        {
+            string now = !indicator.gameObject.activeInHierarchy ? "hidden" : (spinner.activeInHierarchy ? "spinner " : "") + Mathf.RoundToInt(indicator.fillAmount * 100) + "%";
+            if (seen.Count == 0 || seen[seen.Count - 1] != now) seen.Add(now);
+        };
+        Engine.OnTick += watch;
         Engine.Logged.Clear();
-        Do("tap Canvas/Home", "wait 1.2");
-        SceneLoader.OnLoadProgressChange -= watch;
+        Do("tap Canvas/Home", "wait 1.2", "tap Canvas/CoinShop", "wait 0.5");
+        Engine.OnTick -= watch;
         Assert.True(Before("sound: Button - Click", "scene: MainMenu"));
-        Assert.Equal(new[] { 0f, 0.9f, 1f }, fills);
-        Assert.True(Active("SceneLoader/LoadingCanvas/FadeContent/Spinner"));
+        Assert.True(Saw("scene: CoinShop"));
+        Assert.Equal(new[] { "hidden", "0%", "spinner 90%", "hidden", "0%", "spinner 90%", "hidden" }, seen);
     }
 }

@@ -109,7 +109,9 @@ public class StudioGamesTests : GameTest
     public void Tintamarresque_FiveFittingPicturesPayAStarEachAndSaveStarTintamarresque()
     {
         PlayerPrefs.SetInt("Tutorial_Tintamarresque", 1);
-        Do("scene MiniGameTintamarresque", "wait 12");
+        Do("scene MiniGameTintamarresque", "wait 12", "tap Canvas/Hold");
+        Assert.Equal(1, PlayerPrefs.GetInt("tintamarresqueButton"));
+        Assert.False(Find("Canvas/Hold/TutorialButton").activeSelf);
         for (int photo = 0; photo < 5; photo++)
             Do($"tap Canvas/Scroll/Pictures/#{Picture(true)}", "wait 1.5", "tap Canvas/PhotoPanel/Photo", "wait 10");
         Assert.Equal(125, PlayerPrefs.GetInt("Coins"));

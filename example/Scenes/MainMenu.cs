@@ -24,7 +24,8 @@ public static partial class World
             costumes[c] = New<CharacterCostume>("m_ConstumeID", c + 1, "m_Name", "costume" + (c + 1), "m_ShowBody", c % 2 == 0, "m_Items", parts);
         }
         Add<Player>(Go("Player"), "m_ItemsDB", items, "m_CostumesDB", costumes);
-        LoadingCanvas(Go("SceneLoader")).AddComponent<SceneLoader>();
+        GameObject loader = Go("SceneLoader");
+        Add<SceneLoader>(loader, "m_LoadingView", LoadingCanvas(loader));
         Go("AFKManager").AddComponent<AFKManager>();
         Go("KeyListener").AddComponent<KeyListener>();
         Go("AdEventsListener").AddComponent<AdEventsListener>();

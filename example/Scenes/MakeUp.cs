@@ -1,24 +1,10 @@
 using FenveFen;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class World
 {
-    /// <summary>The example's hand on a make-up swipe zone: the first commit has no script handing a swipe to
-    /// MiniGameMakeUp.ChangeItem(slot, direction), and a scene's persistent call cannot pass two arguments,
-    /// so a drag up on the zone gives +1 and a drag down -1 for the zone's slot.</summary>
-    sealed class MakeUpSwipe : MonoBehaviour, IDragHandler, IEndDragHandler
-    {
-        public string slot;
-        public void OnDrag(PointerEventData eventData) { }
-        public void OnEndDrag(PointerEventData eventData)
-        {
-            global::MiniGameMakeUp.instance.ChangeItem(slot, eventData.position.y > eventData.pressPosition.y ? 1 : -1);
-        }
-    }
-
     static readonly string[] s_MakeUpSlots = { "HeadC", "Glasses", "Mustache", "Beard", "Neck" };
 
     /// <summary>The studio games' photo button's panel: the configurations put the button below the screen
@@ -44,7 +30,7 @@ public static partial class World
         GameObject mirrorUi = Inactive(Ui("Mirror", canvas, -190, 0, 600, 900));
         GameObject zones = Ui("SwipeZones", mirrorUi, 0, 0, 600, 900);
         for (int i = 0; i < s_MakeUpSlots.Length; i++)
-            Add<MakeUpSwipe>(Inactive(Image(s_MakeUpSlots[i], zones, 0, 320 - 160 * i, 600, 150).gameObject), "slot", s_MakeUpSlots[i]);
+            Add<MakeUpSwipe>(Inactive(Image(s_MakeUpSlots[i], zones, 0, 320 - 160 * i, 600, 150).gameObject), "m_Slot", s_MakeUpSlots[i]);
         GameObject frame = Inactive(Ui("Frame", canvas, 0, 0, 700, 700));
         Animation frameAnimation = frame.AddComponent<Animation>();
         Image border = Image("PhotoBorder", frame, 0, 0, 600, 600);

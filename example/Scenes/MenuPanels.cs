@@ -60,13 +60,13 @@ public static partial class World
         return img.gameObject;
     }
 
-    /// <summary>The loader's own canvas, kept alive with it: the progress indicator and the content shown once a load starts.</summary>
+    /// <summary>The loader's own canvas, kept alive with it and hidden until a load: the progress indicator and the content shown once a load starts.</summary>
     static GameObject LoadingCanvas(GameObject loader)
     {
-        GameObject canvas = Canvas("LoadingCanvas");
+        GameObject canvas = Inactive(Canvas("LoadingCanvas"));
         canvas.transform.SetParent(loader.transform, false);
         Image("LoadingIndicator", canvas, 0, -400, 600, 40).gameObject.AddComponent<LoadingIndicator>();
         Image("Spinner", Add<FadeContentEnabler>(Ui("FadeContent", canvas)).gameObject);
-        return loader;
+        return canvas;
     }
 }

@@ -64,7 +64,9 @@ public static partial class World
         Set(game, "m_TintamarresqueSmallGameObject", TintamarresquePicture("Small", 300, 200));
         Set(game, "m_TintamarresqueBigGameObject", TintamarresquePicture("Big", 715, 400));
         Set(game, "m_maxNumberOfCharacter", 5);
-        Set(game, "lerper", hold.AddComponent<LerpTintamaresque>());
+        var lerper = hold.AddComponent<LerpTintamaresque>();
+        toggle.onValueChanged.AddPersistentListener(lerper, "Hold");
+        Set(game, "lerper", lerper);
         Set(game, "m_ScrollRectEndless", Add<ScrollRectEndlessForTintamaresque>(view, "content", pictures.transform, "vertical", false));
         Set(game, "m_SelectedTintamarresque", selected);
         Set(game, "m_Stools", stools);

@@ -105,10 +105,11 @@ namespace UnityEngine.Events
         internal void Invoke(object dynamicArgument, bool dynamic)
         {
             if (target == null) return;
-            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == (hasArgument || dynamic ? 1 : 0));
+            MethodInfo[] named = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(x => x.Name == methodName).ToArray();
+            MethodInfo m = named.FirstOrDefault(x => x.GetParameters().Length == (hasArgument || dynamic ? 1 : 0))
+                ?? named.FirstOrDefault(x => !hasArgument && x.GetParameters().Length == 0); // a no-argument call on an event with an argument
             if (m == null) throw new MissingMethodException(target.GetType().Name, methodName);
-            m.Invoke(target, hasArgument ? new[] { argument } : dynamic ? new[] { dynamicArgument } : new object[0]);
+            m.Invoke(target, hasArgument ? new[] { argument } : m.GetParameters().Length == 1 ? new[] { dynamicArgument } : new object[0]);
         }
     }
 

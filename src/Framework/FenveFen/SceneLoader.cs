@@ -29,6 +29,8 @@ namespace FenveFen
         public static SceneLoader Instance { get; private set; }
 
         public Scenes first_scene = Scenes.MainMenu;
+
+        [SerializeField] private GameObject m_LoadingView;
         #endregion
 
         #region Monobehaviour
@@ -41,20 +43,16 @@ namespace FenveFen
 
         #region Methods
         /// <summary>
-        /// Loads the scene (after delay real seconds when delay is above 0).
+        /// Loads the scene, the loading view shown while it loads.
         /// </summary>
         public void SwitchToScene(Scenes scene, TransitionMethod method = TransitionMethod.Default, float delay = -1, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            StartCoroutine(LoadScene(scene.ToString(), delay, mode));
+            StartCoroutine(LoadScene(scene.ToString(), mode));
         }
 
-        private IEnumerator LoadScene(string sceneName, float delay, LoadSceneMode mode)
+        private IEnumerator LoadScene(string sceneName, LoadSceneMode mode)
         {
-            if (delay > 0)
-            {
-                yield return StartCoroutine(Utils.WaitForRealSeconds(delay));
-            }
-
+            m_LoadingView.SetActive(true);
             AsyncOperation operation = SceneManager.LoadSceneAsync(sceneName, mode);
             while (!operation.isDone)
             {
@@ -63,6 +61,7 @@ namespace FenveFen
             }
 
             RaiseProgress(1f);
+            m_LoadingView.SetActive(false);
         }
 
         private static void RaiseProgress(float progress)
