@@ -53,7 +53,7 @@ public static partial class World
         GameObject view = Ui("Scroll", canvas, 0, -380, 1500, 300);
         GameObject pictures = Ui("Pictures", view, 0, 0, 1500, 300);
         Add<GridLayoutGroup>(pictures, "cellSize", new Vector2(300, 200), "spacing", new Vector2(40, 20));
-        GameObject hold = Ui("Hold", canvas, -850, -380);
+        GameObject hold = Image("Hold", canvas, -850, -380).gameObject;
         var toggle = Add<Toggle>(hold, "m_IsOn", true);
         GameObject finish;
         GameObject photo = Image("Photo", PhotoPanel(canvas, out finish)).gameObject;
