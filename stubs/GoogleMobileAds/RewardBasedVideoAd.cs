@@ -1,7 +1,6 @@
 // Stand-in for the Google Mobile Ads Unity plugin (namespace GoogleMobileAds.Api): the rewarded
 // video ad, the ad request builder and AdSize. Only what the game's scripts call.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -9,7 +8,6 @@ namespace GoogleMobileAds.Api
     public class AdRequest
     {
         public bool? TagForChildDirectedTreatment { get; private set; }
-        public Dictionary<string, string> Extras { get; } = new Dictionary<string, string>();
 
         public class Builder
         {
@@ -21,28 +19,15 @@ namespace GoogleMobileAds.Api
                 return this;
             }
 
-            public Builder AddExtra(string key, string value)
-            {
-                request.Extras[key] = value;
-                return this;
-            }
+            public Builder AddExtra(string key, string value) { return this; }
 
             public AdRequest Build() { return request; }
         }
     }
 
-    public class AdSize
-    {
-        public AdSize(int width, int height) { Width = width; Height = height; }
-        public int Width { get; }
-        public int Height { get; }
-    }
+    public class AdSize { }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
@@ -97,7 +82,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Engine.Log("ad", "rewarded video shown");
             if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
-            if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
+            if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
             Engine.Log("ad", "rewarded video closed");
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }

@@ -12,8 +12,7 @@ namespace Push
     public class Notification
     {
         public long DelayMs, RepeatMs; // RepeatMs 0: shown once
-        public string Title, Text, SmallIcon, BigIcon;
-        public bool Sound, Vibrate;
+        public string Title;
     }
 
     public static class PushService
@@ -80,9 +79,9 @@ namespace Push
             switch (method)
             {
                 case "SetNotification": // context, delay ms, title, text, "", sound, vibrate, 0, small icon, big icon, id
-                    return Add(args, 0, 5);
+                    return Add(args, 0);
                 case "SetRepeatingNotification": // context, delay ms, title, text, "", repeat ms, sound, vibrate, 0, small icon, big icon, id
-                    return Add(args, Convert.ToInt64(args[5]), 6);
+                    return Add(args, Convert.ToInt64(args[5]));
                 case "CancelNotification":
                     s_Notifications.Clear();
                     Engine.Log("push", "notifications cancelled");
@@ -91,19 +90,13 @@ namespace Push
             throw new AndroidJavaException("java.lang.NoSuchMethodError: com.valnovik.pushservice.PSReceiver." + method);
         }
 
-        // flags: index of the sound flag; vibrate, a placeholder, small and big icon follow it
-        static object Add(object[] args, long repeatMs, int flags)
+        static object Add(object[] args, long repeatMs)
         {
             var n = new Notification
             {
                 DelayMs = Convert.ToInt64(args[1]),
                 Title = (string)args[2],
-                Text = (string)args[3],
                 RepeatMs = repeatMs,
-                Sound = Convert.ToInt32(args[flags]) != 0,
-                Vibrate = Convert.ToInt32(args[flags + 1]) != 0,
-                SmallIcon = (string)args[flags + 3],
-                BigIcon = (string)args[flags + 4],
             };
             s_Notifications.Add(n);
             Engine.Log("push", "notification \"" + n.Title + "\" in " + n.DelayMs / 1000 + " s"

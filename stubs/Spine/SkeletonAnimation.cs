@@ -28,7 +28,7 @@ namespace Spine.Unity
     public class SkeletonAnimation : MonoBehaviour
     {
         public SkeletonDataAsset skeletonDataAsset;
-        [SerializeField] string _animationName;
+        [SerializeField] string _animationName = "";
         public bool loop;
 
         Spine.AnimationState m_State;
@@ -56,26 +56,7 @@ namespace Spine.Unity
             }
         }
 
-        /// <summary>The animation on track 0; setting it plays it (looping if loop is set).</summary>
-        public string AnimationName
-        {
-            get
-            {
-                TrackEntry e = valid ? m_State.GetCurrent(0) : null;
-                return e != null ? e.animation.name : _animationName;
-            }
-            set
-            {
-                bool wasValid = valid;
-                _animationName = value;
-                if (!wasValid || string.IsNullOrEmpty(value)) return;
-                TrackEntry e = m_State.GetCurrent(0);
-                if (e != null && e.animation.name == value && e.loop == loop) return;
-                m_State.SetAnimation(0, value, loop);
-            }
-        }
-
-        /// <summary>Builds the skeleton and its state and plays AnimationName; does nothing when
+        /// <summary>Builds the skeleton and its state and plays _animationName; does nothing when
         /// already built unless overwrite is true.</summary>
         public void Initialize(bool overwrite)
         {

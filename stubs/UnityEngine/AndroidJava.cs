@@ -11,7 +11,7 @@ namespace UnityEngine
         public AndroidJavaException(string message) : base(message) { }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         /// <summary>A Java class stand-in: (method or field, arguments) to result; null arguments for a static field.</summary>
         internal delegate object JavaClass(AndroidJavaObject self, string member, object[] args);
@@ -46,10 +46,8 @@ namespace UnityEngine
 
         public T GetStatic<T>(string fieldName) { return (T)Invoke(fieldName, null); }
         public T Call<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args ?? new object[0]); }
-        public void Call(string methodName, params object[] args) { Invoke(methodName, args ?? new object[0]); }
         public T CallStatic<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args ?? new object[0]); }
         public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args ?? new object[0]); }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -17,7 +17,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
@@ -70,12 +69,9 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static int GetInt(string key, int defaultValue = 0) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value; }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         /// <summary>Every saved key and value (for the host's prefs command).</summary>
         public static IEnumerable<KeyValuePair<string, object>> All { get { return Values.OrderBy(kv => kv.Key).ToList(); } }
         public static void DeleteAll() { Values.Clear(); }
@@ -122,7 +118,7 @@ namespace UnityEngine
         public int renderingHeight { get { return Screen.height; } }
     }
 
-    public enum KeyCode { None, Escape, Return, Space, Backspace, Tab, LeftArrow, RightArrow, UpArrow, DownArrow }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
@@ -172,7 +168,6 @@ namespace UnityEngine
         internal string m_Scene;
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation = true;
     }
 
     /// <summary>Unity's serializer: defaults for serialized fields and the copies Instantiate makes.</summary>
@@ -266,13 +261,10 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
         public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveSceneName }; }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { return Engine.LoadSceneAsync(sceneName); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { Engine.LoadSceneAsync(sceneName).progress = 0.9f; }
-        internal static void RaiseLoaded(string name) { if (sceneLoaded != null) sceneLoaded(new Scene { name = name }, LoadSceneMode.Single); }
         internal static void RaiseUnloaded(string name) { if (sceneUnloaded != null) sceneUnloaded(new Scene { name = name }); }
-        internal static void Clear() { sceneLoaded = null; sceneUnloaded = null; }
+        internal static void Clear() { sceneUnloaded = null; }
     }
 }

@@ -45,7 +45,6 @@ namespace UnityEngine
 
         #region Scenes
         public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
-        public static IEnumerable<string> SceneNames { get { return s_Scenes.Keys; } }
 
         /// <summary>Builds a prefab: objects made inside are kept out of the scene until instantiated.</summary>
         public static GameObject Prefab(Func<GameObject> build)
@@ -72,7 +71,6 @@ namespace UnityEngine
             finally { s_Deferring--; }
             foreach (GameObject go in s_Objects.Where(g => !before.Contains(g) && g.transform.parent == null).ToList())
                 Wake(go);
-            SceneManagement.SceneManager.RaiseLoaded(name);
         }
 
         internal static AsyncOperation LoadSceneAsync(string name)
@@ -288,9 +286,6 @@ namespace UnityEngine
             Advance(co);
             return co;
         }
-
-        internal static void StopCoroutine(Coroutine co) { if (co != null) { co.m_Done = true; s_Coroutines.Remove(co); } }
-        internal static void StopCoroutines(MonoBehaviour owner) { s_Coroutines.RemoveAll(r => r.m_Owner == owner); }
 
         /// <summary>Runs the coroutine until it yields something to wait for.</summary>
         static void Advance(Coroutine co)

@@ -11,7 +11,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public RenderTexture targetTexture;
 
@@ -57,9 +56,7 @@ namespace UnityEngine
         public Texture mainTexture;
         public int passCount { get { return 1; } }
         public Material() { }
-        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; }
         public void SetFloat(string property, float value) { m_Properties[property] = value; }
-        public float GetFloat(string property) { object v; return m_Properties.TryGetValue(property, out v) ? (float)v : 0f; }
         public void SetTexture(string property, Texture value) { m_Properties[property] = value; }
         public bool SetPass(int pass) { GL.s_Material = this; return true; }
     }
@@ -67,14 +64,11 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] Material m_Material;
-        public bool enabled = true;
-        public int sortingOrder;
         public Material material
         {
             get { return m_Material ?? (m_Material = new Material()); }
             set { m_Material = value; }
         }
-        public Material sharedMaterial { get { return material; } set { m_Material = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
 
@@ -167,7 +161,6 @@ namespace UnityEngine
         {
             if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = c;
         }
-        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             var result = new Color[blockWidth * blockHeight];
@@ -308,8 +301,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
-        public bool mute;
         float m_EndTime = -1f;
 
         public bool isPlaying { get { return m_EndTime >= 0 && (loop || Time.unscaledTime < m_EndTime); } }
@@ -319,10 +310,6 @@ namespace UnityEngine
             if (clip == null) return;
             m_EndTime = Time.unscaledTime + clip.length;
             Engine.Log(loop ? "music" : "sound", clip.name);
-        }
-        public void PlayOneShot(AudioClip c)
-        {
-            if (c != null) Engine.Log("sound", c.name);
         }
         public void Stop()
         {
@@ -375,6 +362,4 @@ namespace UnityEngine
             }
         }
     }
-
-    public class Rigidbody2D : Component { public bool isKinematic; }
 }

@@ -48,7 +48,6 @@ namespace UnityEngine
             set { Vector2 p = value + AnchorReference(); localPosition = new Vector3(p.x, p.y, localPosition.z); }
         }
         public Vector2 offsetMin { get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); } }
-        public Vector2 offsetMax { get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); } }
 
         /// <summary>The rectangle in world space (screen pixels on the example's canvases).</summary>
         internal Rect worldRect
@@ -78,13 +77,10 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
     public class Canvas : Behaviour
     {
         public Camera worldCamera;
         public float scaleFactor = 1f;
-        public RenderMode renderMode;
     }
 }
 
@@ -140,8 +136,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_Listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
         public void Invoke()
         {
             InvokePersistent(null, false);
@@ -154,8 +148,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
         public void Invoke(T0 arg)
         {
             InvokePersistent(arg, true);
@@ -182,7 +174,6 @@ namespace UnityEngine.EventSystems
         public Vector2 position;
         public Vector2 pressPosition;
         public Vector2 delta;
-        public Vector2 scrollDelta;
         public Camera pressEventCamera;
     }
 
@@ -225,7 +216,6 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Graphic targetGraphic;
-        public Image image { get { return targetGraphic as Image; } }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -400,7 +390,6 @@ namespace UnityEngine.UI
 
     public class ContentSizeFitter : UIBehaviour
     {
-        public virtual void SetLayoutHorizontal() { }
         public virtual void SetLayoutVertical() { }
     }
 
