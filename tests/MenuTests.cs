@@ -209,6 +209,12 @@ public class MenuTests : GameTest
         Assert.NotSame(voice, LanguageAudio.GetSoundByName("hp-1"));
         Do("tap " + Pannel + "LangButton", "tap " + Pannel + "LangButton");
         Assert.Equal(0f, scroll.verticalNormalizedPosition);
+        Do("scene MainMenu", "tap Canvas/Settings/SettingsButton", "tap " + Pannel + "LangButton", "wait 0.6");
+        Assert.Equal(240f, Find(Langs + "Russian").transform.position.y, 1);
+        Do("drag " + Pannel + "LangSlider/Scroll 960 240 960 140", "tap " + Langs + "English");
+        Assert.Equal("English", PlayerPrefs.GetString("language"));
+        Assert.Equal("Tripod", Player.instance.itemsDB[0].name);
+        Assert.DoesNotContain(Engine.Logged, l => l.Contains("goes to") && l.Contains("Russian"));
     }
 
     // Job 11

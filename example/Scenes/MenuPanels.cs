@@ -33,11 +33,15 @@ public static partial class World
         Add<ButtonClickSound>(langButton);
         GameObject scroll = Ui("Scroll", slider, 0, 0, 100, 100);
         GameObject content = Ui("Content", scroll, 0, 0, 100, 200);
+        // The content hangs from the scroll's top; its toggles form one column, one row each, in their order.
+        RectTransform rows = content.GetComponent<RectTransform>();
+        rows.anchorMin = rows.anchorMax = rows.pivot = new Vector2(0.5f, 1);
+        rows.anchoredPosition = Vector2.zero;
         content.AddComponent<ToggleGroup>();
         Add<ScrollRect>(scroll, "content", content.transform, "horizontal", false);
         foreach (Sprite flag in flags)
         {
-            GameObject toggle = ToggleUi(flag.name, content, 0, 0);
+            GameObject toggle = ToggleUi(flag.name, content, 0, 50 - 100 * Array.IndexOf(flags, flag));
             Set(toggle.GetComponent<Toggle>(), "m_Group", content.GetComponent<ToggleGroup>());
             Add<LangToggle>(toggle, "lang", Enum.Parse(typeof(Languages.Language), flag.name));
             Add<ButtonClickSound>(toggle);

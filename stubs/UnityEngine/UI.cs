@@ -307,13 +307,13 @@ namespace UnityEngine.UI
             float hidden = Hidden(axis);
             if (hidden <= 0) return 0;
             Vector2 p = content.anchoredPosition;
-            return axis == 0 ? -p.x / hidden : 1f - (-p.y) / hidden;
+            return axis == 0 ? -p.x / hidden : 1f - p.y / hidden;
         }
         void SetNormalized(int axis, float value)
         {
             float hidden = Math.Max(0, Hidden(axis));
             Vector2 p = content.anchoredPosition;
-            if (axis == 0) p.x = -value * hidden; else p.y = -(1f - value) * hidden;
+            if (axis == 0) p.x = -value * hidden; else p.y = (1f - value) * hidden;
             content.anchoredPosition = p;
         }
 
