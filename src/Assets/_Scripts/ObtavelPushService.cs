@@ -113,7 +113,7 @@ public class ObtavelPushService : MonoBehaviour
         if (psimgurl.Length > 0)
             try
             {
-                if (!psimgurl.Substring(0, 7).Equals("http://") && !psimgurl.Substring(0, 8).Equals("https://"))
+                if (!psimgurl.StartsWith("http://") && !psimgurl.StartsWith("https://"))
                 {
                     psimgurl = "http://" + psimgurl;
                     StartCoroutine(PNLoadImg(psimgurl));

@@ -59,6 +59,8 @@ public class AdEventsGUI : MonoBehaviour
         {
             toggles.Add(key, CreateToggle(net, GetParent(src)));
         }
+        if(toggles[key] == null)
+            return;
 
         toggles[key].isOn = available;
         if(toggles[key].targetGraphic)
