@@ -24,6 +24,11 @@ public class HuntTests : GameTest
         Assert.True(Saw("scene: Map"));
         Assert.Equal(1, Pref("Star_Randomize")); // one of three caught
         Assert.False(PlayerPrefs.HasKey("Star_Castle"));
+        Do("scene MiniGameRoulette");
+        Find("Wheel").transform.rotation = Quaternion.Euler(0, 0, 120); // LoadLevel's wedding sector
+        MiniGameRoulette.instance.LoadLevel();
+        Do("wait 0.1");
+        Assert.True(Saw("scene: MiniGameMapWedding"));
         AssertNoErrors();
     }
 

@@ -189,15 +189,15 @@ public class MiniGameRoulette : MiniGame
         {
             SceneLoader.Instance.SwitchToScene(m_Scenes[0], SceneLoader.TransitionMethod.Default);
         }
-        else if (angle > 235.9f && angle < 273.5f)
+        else if (angle >= 65.3f && angle <= 180)
         {
             SceneLoader.Instance.SwitchToScene(m_Scenes[1], SceneLoader.TransitionMethod.Default);
         }
-        else if ((angle >= 0 && angle < 27.14f) || (angle > 349.17f && angle <= 360))
+        else if ((angle >= 0 && angle < 27.14f) || (angle >= 349.17f && angle <= 360))
         {
             SceneLoader.Instance.SwitchToScene(m_Scenes[2], SceneLoader.TransitionMethod.Default);
         }
-        else if (angle > 312 && angle < 349.17f)
+        else if (angle >= 312 && angle < 349.17f)
         {
             SceneLoader.Instance.SwitchToScene(m_Scenes[3], SceneLoader.TransitionMethod.Default);
         }
@@ -205,7 +205,7 @@ public class MiniGameRoulette : MiniGame
         {
             SceneLoader.Instance.SwitchToScene(m_Scenes[4], SceneLoader.TransitionMethod.Default);
         }
-        else if (angle > 273.5f && angle < 312)
+        else if (angle >= 273.5f && angle < 312)
         {
             SceneLoader.Instance.SwitchToScene(m_Scenes[5], SceneLoader.TransitionMethod.Default);
         }
@@ -213,7 +213,7 @@ public class MiniGameRoulette : MiniGame
         {
             SceneLoader.Instance.SwitchToScene(m_Scenes[6], SceneLoader.TransitionMethod.Default);
         }
-        else if (angle > 27.14f && angle < 65.3f)
+        else if (angle >= 27.14f && angle < 65.3f)
         {
             SceneLoader.Instance.SwitchToScene(m_Scenes[7], SceneLoader.TransitionMethod.Default);
         }
