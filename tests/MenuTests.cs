@@ -160,6 +160,9 @@ public class MenuTests : GameTest
         Assert.True(Saw("scene: Cabinet"));
         Do("scene Studio", "tap Canvas/Rooms/Hotel/Button", "tap Canvas/Rooms/Hotel/Button", "wait 0.1");
         Assert.True(Saw("scene: MiniGameMapHotel"));
+        Engine.Logged.Clear();
+        Do("scene Studio", "tap Canvas/Rooms/Cabinet/Button", "wait 2.1");
+        Assert.True(Saw("scene: Cabinet"));
     }
 
     [Fact]
@@ -172,6 +175,13 @@ public class MenuTests : GameTest
         Assert.True(Saw("input: tap on Canvas/Rooms/Ghetto/Button goes to Canvas/Rooms/Ghetto/Locked") && !Saw("scene: MiniGameMapGhetto"));
         Assert.True(Active("Canvas/Rooms/Wedding/Sprite") && !Active("Canvas/Rooms/Wedding/Locked") && PlayerPrefs.GetInt("Unlock_Wedding") == 1);
         Assert.True(Active("Canvas/Rooms/Ghetto/Locked") && Active("Canvas/Rooms/Tintamarresque/Locked") && !PlayerPrefs.HasKey("Unlock_Ghetto"));
+        foreach (string key in new[] { "Star_Wardrobe", "Star_Wedding", "Star_Tintamarresque", "Star_Ghetto", "Star_Castle" }) PlayerPrefs.SetInt(key, 5);
+        Do("scene Studio", "tap Canvas/Rooms/Randomize/Locked", "tap Canvas/Rooms/CabinetWardrob/Locked", "wait 0.1"); // 35 stars: both unlock
+        Assert.True(Active("Canvas/Rooms/Randomize/Sprite") && PlayerPrefs.GetInt("Unlock_Randomize") == 1 && !Saw("scene: MiniGameCabinetAlbum"));
+        Do("tap Canvas/Rooms/CabinetWardrob/Button", "tap Canvas/Rooms/CabinetWardrob/Button", "wait 0.1");
+        Assert.True(Saw("scene: MiniGameLombard")); // the lombard sets the clearing's time, then opens it
+        Do("scene Studio", "tap Canvas/Rooms/Randomize/Button", "tap Canvas/Rooms/Randomize/Button", "wait 0.1");
+        Assert.True(Saw("scene: MiniGameRoulette"));
     }
 
     // Job 9

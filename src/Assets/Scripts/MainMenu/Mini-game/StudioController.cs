@@ -227,7 +227,7 @@ public class StudioController : MonoBehaviour
     /// </summary>
     public void UnLockedRandomize()
     {        
-        LoadScene(Scenes.MiniGameCabinetAlbum);
+        Unlock(9,5);
     }
 
     /// <summary>
@@ -321,6 +321,7 @@ public class StudioController : MonoBehaviour
         if(m_IsSceneLoaded && m_SelectedRoom == 3)
         {
             BufferManager.SetVar(BufferManager.Vars.CabinetFromMenu,false);            
+            LoadScene (Scenes.Cabinet);
         }
         else
         {
@@ -329,6 +330,7 @@ public class StudioController : MonoBehaviour
             float time = AudioController.PlaySound (new string[] {"hp-42","hp-5"});
             m_CurrentTween = DOVirtual.DelayedCall (time,()=>{
                 BufferManager.SetVar(BufferManager.Vars.CabinetFromMenu,false);                
+                LoadScene (Scenes.Cabinet);
             });
             m_IsSceneLoaded = true;
         }            
@@ -403,7 +405,7 @@ public class StudioController : MonoBehaviour
         if(m_IsSceneLoaded && m_SelectedRoom == 7)
         {
             BufferManager.SetVar(BufferManager.Vars.CabinetFromMenu,false); 
-            LoadScene (Scenes.MiniGameCabinetWardrobe);
+            LoadScene (Scenes.MiniGameLombard);
         }
         else
         {
@@ -412,7 +414,7 @@ public class StudioController : MonoBehaviour
             float time = AudioController.PlaySound (new string[] {"hp-42","hp-5"});
             m_CurrentTween = DOVirtual.DelayedCall (time,()=>{
                 BufferManager.SetVar(BufferManager.Vars.CabinetFromMenu,false); 
-                LoadScene (Scenes.MiniGameCabinetWardrobe);
+                LoadScene (Scenes.MiniGameLombard);
             }); 
             m_IsSceneLoaded = true;
         }            
@@ -445,7 +447,7 @@ public class StudioController : MonoBehaviour
         if(m_IsSceneLoaded && m_SelectedRoom == 9)
         {
             BufferManager.SetVar(BufferManager.Vars.CabinetFromMenu,false);
-            
+            LoadScene (Scenes.MiniGameRoulette);
         }
         else
         {
@@ -454,6 +456,7 @@ public class StudioController : MonoBehaviour
             float time = AudioController.PlaySound (new string[] {"hp-42","hp-5"});
             m_CurrentTween = DOVirtual.DelayedCall (time,()=>{
                 BufferManager.SetVar(BufferManager.Vars.CabinetFromMenu,false);                 
+                LoadScene (Scenes.MiniGameRoulette);
             }); 
             m_IsSceneLoaded = true;
         }            
