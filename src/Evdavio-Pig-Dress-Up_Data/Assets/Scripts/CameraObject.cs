@@ -48,7 +48,7 @@ public class CameraObject : MonoBehaviour {
 					Player.instance.timeForClearing = MiniGameClearing.instance.timer;
 					MiniGameClearing.instance.m_currentNumberOfCharacter++;
 					MiniGameClearing.instance.chekMode();
-					SceneLoader.Instance.SwitchToScene(Scenes.Map);
+					SceneLoader.Instance.SwitchToScene(m_NextScene);
 				});
 			});
 		}else {
