@@ -133,6 +133,7 @@ public class MapShopTests : GameTest
         Assert.Equal("ClosedBridge", Anim("World/Bridge"));
         Do("wait 4");
         Assert.Equal("OpenBridge", Anim("World/Bridge"));
+        Assert.Equal("RedLight", Anim("World/TrafficLights2")); // round again
     }
 
     [Fact]

@@ -12,12 +12,12 @@ public class BridgeScript : MonoBehaviour
     void Start()
     {
         m_animation = gameObject.GetComponent<SkeletonAnimation>();
-        m_animation.state.End += OnEnd;
+        m_animation.state.Complete += OnEnd;
     }
 
     private void OnDisable()
     {
-        m_animation.state.End -= OnEnd;
+        m_animation.state.Complete -= OnEnd;
     }
 
     private void OnEnd(Spine.TrackEntry trackEntry)

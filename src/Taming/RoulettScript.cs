@@ -21,7 +21,7 @@ public class RouletteScript : MonoBehaviour
     void Start()
     {
         m_animation.state.Event += OnEvent;
-        m_animation.state.End += OnEnd;
+        m_animation.state.Complete += OnEnd;
     }
 
     void OnMouseDown()

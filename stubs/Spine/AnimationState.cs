@@ -1,5 +1,5 @@
 // Stand-in for the Spine runtime (namespace Spine, Esoteric Software's skeletal animation):
-// AnimationState playing named animations on tracks for their durations, with Start, Event and End;
+// AnimationState playing named animations on tracks for their durations, with Start, Event, Complete and End;
 // Skeleton with skin, attachments and flip. Only what the game's scripts call, written from those calls.
 using System;
 using System.Collections.Generic;
@@ -55,7 +55,7 @@ namespace Spine
         /// <summary>Seconds since the entry started.</summary>
         public float time { get; internal set; }
         internal float startAt; // on the track's clock
-        internal bool started, ended;
+        internal bool started, ended, completed;
     }
 
     public class AnimationState
@@ -75,7 +75,9 @@ namespace Spine
 
         /// <summary>An entry starts.</summary>
         public event TrackEntryDelegate Start;
-        /// <summary>A non-looping entry plays to its end, or an entry is replaced (once per entry).</summary>
+        /// <summary>A non-looping entry plays to its end (it stays on the track until replaced).</summary>
+        public event TrackEntryDelegate Complete;
+        /// <summary>An entry is replaced (once per entry).</summary>
         public event TrackEntryDelegate End;
         /// <summary>An animation's event is reached (on each loop).</summary>
         public event TrackEntryEventDelegate Event;
@@ -181,7 +183,7 @@ namespace Spine
             e.time = to;
             Animation a = e.animation;
             float d = a.duration;
-            if (a.events.Length > 0 && d > Eps && !e.ended)
+            if (a.events.Length > 0 && d > Eps && !e.completed)
             {
                 // event times in [from, to); a non-looping entry that reaches its end includes its end
                 for (int cycle = (int)(from / d); cycle * d < to && (e.loop || cycle == 0); cycle++)
@@ -193,10 +195,10 @@ namespace Spine
                         if (tr.current != e) return; // a handler replaced the entry
                     }
             }
-            if (!e.loop && !e.ended && to >= d - Eps)
+            if (!e.loop && !e.completed && to >= d - Eps)
             {
-                e.ended = true;
-                if (End != null) End(e);
+                e.completed = true;
+                if (Complete != null) Complete(e);
             }
         }
     }

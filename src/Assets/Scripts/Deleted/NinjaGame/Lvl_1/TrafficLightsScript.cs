@@ -29,7 +29,7 @@ public class TrafficLightsScript : MonoBehaviour
             m_animation.state.SetAnimation(0, "RedLight", false);
         }
 
-        m_animation.state.End += OnEnd;
+        m_animation.state.Complete += OnEnd;
     }
 
     private void OnEnd(TrackEntry trackEntry)
