@@ -15,6 +15,14 @@ public class BridgeScript : MonoBehaviour
         m_animation.state.Complete += OnEnd;
     }
 
+    private void OnEnable()
+    {
+        if (m_animation != null)
+        {
+            m_animation.state.Complete += OnEnd;
+        }
+    }
+
     private void OnDisable()
     {
         m_animation.state.Complete -= OnEnd;
