@@ -87,8 +87,11 @@ public class HuntTests : GameTest
         Assert.True(Saw("scene: Map"));
         Do("scene MiniGameMapWedding");
         BillingManager.Instance.SetPaid("no_ads");
+        World.Set(World.Set(Find("World/CoupleSpawner/Couple").GetComponent<MapPhotoTargetLink>(), "m_FullReward", 10), "m_HalfReward", 10); // the pair's own reward
         Do("wait 6", "tap World/CoupleSpawner/Couple", "wait 2");
         Assert.True(On("Canvas") && !On("BuyCanvas/BuyLevel"));
-        Assert.Equal(40, Player.instance.coins); // the couple: two photographs
+        Assert.Equal(50, Player.instance.coins); // the couple: two photographs and the pair's reward
+        Do("wait 2", "tap World/CoupleSpawner/Couple", "wait 2");
+        Assert.Equal(50, Player.instance.coins); // caught already: pays nothing more
     }
 }

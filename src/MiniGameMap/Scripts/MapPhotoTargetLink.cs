@@ -33,14 +33,14 @@ public class MapPhotoTargetLink : MapPhotoTarget {
         {
             if (m_IsOutOfScreen)
             {
-                if (m_HalfReward != 0)
+                if (m_HalfReward != 0 && !m_IsCaptured)
                 {
                     MiniGameMap.instance.AddCoins(m_HalfReward);
                 }
             }
             else
             {
-                if (m_FullReward != 0)
+                if (m_FullReward != 0 && !m_IsCaptured)
                 {
                     MiniGameMap.instance.AddCoins(m_FullReward);
                 }
