@@ -112,12 +112,12 @@ public class RoomGamesTests : GameTest
         AssertNoErrors();
     }
 
-    // Bath: the picture (400x300 at the screen's bottom left) loses a 20x20 block at each drag point; the backdrops fit 1920x1080.
+    // Bath: the picture (400x300 shown at 800x600 in the screen's middle) loses a 20x20 block of its pixels at each drag point; the backdrops fit 1920x1080.
     // Read from what `ls` prints.
     [Fact]
     public void Bath_DragClearsBlocksAndBackdropsFillTheScreenOnTheirAxes()
     {
-        Do("scene BathEraser", "drag Canvas/Bath 50 50 150 50");
+        Do("scene BathEraser", "drag Canvas/Bath 660 340 860 340");
         var shown = new System.IO.StringWriter();
         System.IO.TextWriter console = System.Console.Out;
         System.Console.SetOut(shown);

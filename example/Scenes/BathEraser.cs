@@ -3,7 +3,7 @@ using UnityEngine;
 public static partial class World
 {
     /// <summary>The bath: a backdrop filling the screen on both axes, a floor strip filling its width only, and a
-    /// 400x300 picture to erase at the screen's bottom left corner (the eraser reads screen points as its pixels).</summary>
+    /// 400x300 picture to erase shown at twice its size in the screen's middle.</summary>
     [Scene("BathEraser")]
     static void BathEraser()
     {
@@ -13,7 +13,7 @@ public static partial class World
         floor.transform.localScale = new Vector3(1, 0.5f, 1);
         Add<FullScreenSprite>(floor, "m_ScaleX", true);
         GameObject canvas = Canvas();
-        Add<EraseTexture>(Ui("Bath", canvas, 200 - Screen.width / 2f, 150 - Screen.height / 2f, 400, 300), "m_Canvas", canvas.GetComponent<Canvas>(),
+        Add<EraseTexture>(Ui("Bath", canvas, 0, 0, 800, 600), "m_Canvas", canvas.GetComponent<Canvas>(),
             "m_CurrentTexture", new Texture2D(400, 300) { name = "bath" });
     }
 }

@@ -46,6 +46,9 @@ public class EraseTexture : MonoBehaviour,IDragHandler {
     
     public void OnDrag (PointerEventData eventData)
     {
-        PaintTexture (eventData.position);
+        Vector2 localPosition;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(m_Image.rectTransform, eventData.position, m_Canvas.worldCamera, out localPosition);
+        Rect rect = m_Image.rectTransform.rect;
+        PaintTexture (new Vector2((localPosition.x - rect.x) * m_Texture.width / rect.width, (localPosition.y - rect.y) * m_Texture.height / rect.height));
     }
 }
