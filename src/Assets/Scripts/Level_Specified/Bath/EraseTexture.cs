@@ -41,6 +41,7 @@ public class EraseTexture : MonoBehaviour,IDragHandler {
 
         m_Texture.Apply(false);
         
+        Destroy(m_Image.sprite);
         m_Image.sprite = Sprite.Create(m_Texture, new Rect(0, 0, m_Texture.width, m_Texture.height), new Vector2(0.5f, 0.5f));
     }
     
