@@ -44,7 +44,7 @@ public class MapMovingPhotoTarget : MapPhotoTarget {
 
         if (m_RandomX)
         {
-            transform.DOLocalMove(m_MovingPosition + Vector3.right * Random.Range(-1, 1), m_MovingDuration);
+            transform.DOLocalMove(m_MovingPosition + Vector3.right * Random.Range(-1, 2), m_MovingDuration);
         }
         else
         {
