@@ -52,11 +52,11 @@ public class MapWaypointMovingPhotoTarget : MapPhotoTarget {
         if (gameObject.name == "SuperHeroFly")
         {
             m_SkeletonAnimation.state.SetAnimation(0, "SuperheroFly", true);
+        }
 
-            if (m_Tween != null)
-            {
-                m_Tween.Kill();
-            }
+        if (m_Tween != null)
+        {
+            m_Tween.Kill();
         }
 
         m_Tween = transform.DOLocalPath(m_Waypoints, m_Speed, PathType.Linear, PathMode.Sidescroller2D, 10).SetEase(m_MovingEase).OnComplete(() => {
