@@ -41,11 +41,15 @@ public class EraseTexture : MonoBehaviour,IDragHandler {
 
         m_Texture.Apply(false);
         
+        Destroy(m_Image.sprite);
         m_Image.sprite = Sprite.Create(m_Texture, new Rect(0, 0, m_Texture.width, m_Texture.height), new Vector2(0.5f, 0.5f));
     }
     
     public void OnDrag (PointerEventData eventData)
     {
-        PaintTexture (eventData.position);
+        Vector2 localPosition;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(m_Image.rectTransform, eventData.position, m_Canvas.worldCamera, out localPosition);
+        Rect rect = m_Image.rectTransform.rect;
+        PaintTexture (new Vector2((localPosition.x - rect.x) * m_Texture.width / rect.width, (localPosition.y - rect.y) * m_Texture.height / rect.height));
     }
 }
