@@ -47,7 +47,7 @@ public class StudioGamesTests : GameTest
         Assert.Equal(50, PlayerPrefs.GetInt("Coins"));
         Do("wait 80");
         Assert.False(Saw("scene: Map"));
-        Do("wait 20");
+        Do("wait 30"); // two or three parts to find: the finds take 20 or 30 s of the timer
         Assert.InRange(IndexOf("sound: hp-26"), 0, IndexOf("scene: Map"));
         Assert.Equal(new[] { 1, 1 }, new[] { PlayerPrefs.GetInt("Star_MakeUpEasyMode"), PlayerPrefs.GetInt("currentLevelEasyMode") });
         AssertNoErrors();
@@ -125,12 +125,16 @@ public class StudioGamesTests : GameTest
     {
         PlayerPrefs.SetInt("Tutorial_Tintamarresque", 1);
         Do("scene MiniGameTintamarresque", "wait 12");
-        Do($"tap Canvas/Scroll/Pictures/#{Picture(false)}", "wait 1.1");
+        int miss = Picture(false);
+        Do($"tap Canvas/Scroll/Pictures/#{miss}", "wait 0.5", $"tap Canvas/Scroll/Pictures/#{Picture(true)}", "wait 0.6"); // a tap while it slides keeps the first
         Assert.Contains("cross", Enumerable.Range(1, 3).Select(i => Find("Selected/Face" + i).GetComponent<Spine.Unity.SkeletonAnimation>().skeleton.skin.name));
         Assert.True(Saw("sound: hp-24"));
         Do("wait 12");
         Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
-        Do($"tap Canvas/Scroll/Pictures/#{Picture(true)}", "wait 1.5", "tap Canvas/PhotoPanel/Photo", "wait 130");
+        Assert.Equal(0f, Find($"Canvas/Scroll/Pictures/#{miss}/Image").transform.localPosition.y);
+        Do($"tap Canvas/Scroll/Pictures/#{Picture(true)}", "wait 1.5");
+        Assert.True(Find("Selected/Face3").transform.localScale.x < 0); // the picture flips the third face, round after round
+        Do("tap Canvas/PhotoPanel/Photo", "wait 130");
         Assert.Equal(25, PlayerPrefs.GetInt("Coins"));
         Assert.Equal(1, PlayerPrefs.GetInt("Star_Tintamarresque")); // 1 of 5
         Assert.True(Saw("scene: Map"));

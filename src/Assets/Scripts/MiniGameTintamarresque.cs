@@ -383,7 +383,7 @@ public class MiniGameTintamarresque : MiniGame
             correctState.transform.localPosition = m_TintamarresqueDB[tempTintamarresque.tintamarresqueId].states[i].size;
             if (m_TintamarresqueDB[tempTintamarresque.tintamarresqueId].states[i].flip)
             {
-                correctState.transform.localScale = new Vector3(-correctState.transform.localScale.x, correctState.transform.localScale.y, correctState.transform.localScale.z);
+                correctState.transform.localScale = new Vector3(-Mathf.Abs(correctState.transform.localScale.x), correctState.transform.localScale.y, correctState.transform.localScale.z);
             }
             else
             {
@@ -456,8 +456,6 @@ public class MiniGameTintamarresque : MiniGame
     private Tintamarresque tempTintamarresque;
     public void LoadTintamarresque(Tintamarresque m_tempTintamarresque)
     {
-        tempTintamarresque = m_tempTintamarresque;
-
         if (m_IsTutorial)
         {
             if (m_TutorialState != 1)
@@ -472,6 +470,7 @@ public class MiniGameTintamarresque : MiniGame
         m_ScrollRectEndless.dragAllow = false;
         if (!m_TintamarresqueInProgress)
         {
+            tempTintamarresque = m_tempTintamarresque;
             m_Toggle.isOn = false;
             m_TempTintamaressquePosition = tempTintamarresque.transform.position;
             m_SelectedTintamarresque.sprite = tempTintamarresque.image.sprite;
