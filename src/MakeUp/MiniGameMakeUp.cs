@@ -130,7 +130,7 @@ public class MiniGameMakeUp : MiniGame
         m_MirrorCharacter.skeleton.SetAttachment("Neck", null);
         m_MirrorCharacter.state.SetAnimation(0, "Idle", true);
         m_RandomListOfZoneForPlay = new List<int>();
-        int randomCountZones = Random.Range(2, 3);
+        int randomCountZones = Random.Range(2, 4);
         int randomIndexListZone = 0;
         for (int i = 0; i < 5; i++) {
             m_RandomListOfZoneForPlay.Add(i);
