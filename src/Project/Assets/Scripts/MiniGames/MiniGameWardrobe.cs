@@ -167,7 +167,7 @@ public class MiniGameWardrobe : MiniGame
 
 		InitCanvasSize();
 		m_LeftSide.transform.position = new Vector3(PNGetScreen.left, m_LeftSide.transform.position.y);
-		m_RightSide.transform.position = new Vector3(PNGetScreen.right, m_LeftSide.transform.position.y);
+		m_RightSide.transform.position = new Vector3(PNGetScreen.right, m_RightSide.transform.position.y);
 
 		m_IsTutorial = false;
 		Time.timeScale = 1f;
@@ -574,6 +574,7 @@ public class MiniGameWardrobe : MiniGame
     {
 	    int uniqueNumber = 0;
 	    int[] temparrayUniqueCodeArray = new int[hintCount];
+	    Array.Fill(temparrayUniqueCodeArray, -1);
 
 	    CharacterCostume[] result = new CharacterCostume[hintCount];
 
