@@ -96,6 +96,40 @@ public class StudioGamesTests : GameTest
         AssertNoErrors();
     }
 
+    // The strip as a scene may set it (page and neighbour counts): Init's page count lays it out, a piece sits at its centre,
+    // and a swipe moves it one piece, the pieces kept in their ring order.
+    static WardrobeItem[] Pieces() { return Enumerable.Range(0, 12).Select(i => Strip(i).item).ToArray(); }
+    static WardrobeItem Centred()
+    {
+        Transform strip = Find("Canvas/Wardrobe/Strip").transform;
+        return Enumerable.Range(0, 12).Select(Strip).SingleOrDefault(p => Mathf.Abs(p.transform.position.x - strip.position.x) < 1)?.item;
+    }
+    static bool InRing(WardrobeItem[] ring)
+    {
+        int[] at = Pieces().Select(p => System.Array.IndexOf(ring, p)).ToArray();
+        return Enumerable.Range(0, 12).All(i => at[(i + 1) % 12] == (at[i] + 1) % 12);
+    }
+
+    [Fact]
+    public void Wardrobe_AStripSetForFivePiecesAndTwoNeighboursCentresAPieceAndSwipesOneAtATimeInOrder()
+    {
+        Engine.LoadScene("MiniGameWardrobe");
+        ScrollRectEndless scroll = Find("Canvas/Wardrobe/Strip").GetComponent<ScrollRectEndless>();
+        World.Set(scroll, "m_PageItemsCount", 5);
+        World.Set(scroll, "m_PageNeighborsCount", 2);
+        Do("wait 7");
+        WardrobeItem[] ring = Pieces();
+        int middle = System.Array.IndexOf(ring, Centred());
+        Assert.NotEqual(-1, middle);
+        Do("drag Canvas/Wardrobe/Strip 640 100 940 100", "wait 6");
+        Assert.Same(ring[(middle + 11) % 12], Centred());
+        Assert.True(InRing(ring));
+        Do("drag Canvas/Wardrobe/Strip 640 100 340 100", "wait 6", "drag Canvas/Wardrobe/Strip 640 100 340 100", "wait 6");
+        Assert.Same(ring[(middle + 1) % 12], Centred());
+        Assert.True(InRing(ring));
+        AssertNoErrors();
+    }
+
     // Tintamarresque: a picture fits when its friends stand (floor or stool) where the friends stand now.
     static int Picture(bool fits)
     {

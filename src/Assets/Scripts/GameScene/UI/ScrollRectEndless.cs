@@ -117,8 +117,8 @@ public class ScrollRectEndless : ScrollRect
 
     public void Init(int pageCount, float speed, ScrollType scrollType, EndlessType endlessType, OnSwipe onSwipeDelegate = null)
     {
-        InitValues();
         m_PageItemsCount = pageCount;
+        InitValues();
         m_CurrentSpeed = speed;
         m_CurrentScrollType = scrollType;
         m_CurrentEndlessType = endlessType;
@@ -131,8 +131,8 @@ public class ScrollRectEndless : ScrollRect
 
     public void Init(int pageCount, float speed, ScrollType scrollType, EndlessType endlessType, string initAction, string disableAction, OnSwipe onSwipeDelegate = null)
     {
-        InitValues();
         m_PageItemsCount = pageCount;
+        InitValues();
         m_CurrentSpeed = speed;
         m_CurrentScrollType = scrollType;
         m_CurrentEndlessType = endlessType;
@@ -201,11 +201,11 @@ public class ScrollRectEndless : ScrollRect
     {
         if (horizontal)
         {
-            m_ContentTransform.anchoredPosition = new Vector2(AnchoredCenterPosition, m_ContentTransform.anchoredPosition.y);
+            m_ContentTransform.anchoredPosition = new Vector2(AnchoredCenterPosition - (number - currentScreen) * (m_ItemSize.x + m_ItemSpacing), m_ContentTransform.anchoredPosition.y);
         }
         else if (vertical)
         {
-            m_ContentTransform.anchoredPosition = new Vector2(m_ContentTransform.anchoredPosition.x, AnchoredCenterPosition);
+            m_ContentTransform.anchoredPosition = new Vector2(m_ContentTransform.anchoredPosition.x, AnchoredCenterPosition - (number - currentScreen) * (m_ItemSize.x + m_ItemSpacing));
         }
     }
 
@@ -297,7 +297,7 @@ public class ScrollRectEndless : ScrollRect
     {
         for (int i = m_ItemsCount - m_PageNeighborsCount; i < m_ItemsCount; i++)
         {
-            content.GetChild(i).SetAsFirstSibling();
+            content.GetChild(m_ItemsCount - 1).SetAsFirstSibling();
         }
 
         if (horizontal)
@@ -306,7 +306,7 @@ public class ScrollRectEndless : ScrollRect
 
             if (m_Lerp)
             {
-                m_LerpTo.x -= m_ItemSize.x + m_ItemSpacing;
+                m_LerpTo.x -= m_PageNeighborsCount * (m_ItemSize.x + m_ItemSpacing);
             }
         }
         else if (vertical)
@@ -315,7 +315,7 @@ public class ScrollRectEndless : ScrollRect
 
             if (m_Lerp)
             {
-                m_LerpTo.y -= m_ItemSize.y + m_ItemSpacing;
+                m_LerpTo.y -= m_PageNeighborsCount * (m_ItemSize.y + m_ItemSpacing);
             }
         }
     }
@@ -324,7 +324,7 @@ public class ScrollRectEndless : ScrollRect
     {
         for (int i = 0; i < m_PageNeighborsCount; i++)
         {
-            content.GetChild(i).SetAsLastSibling();
+            content.GetChild(0).SetAsLastSibling();
         }
 
         if (horizontal)
@@ -333,7 +333,7 @@ public class ScrollRectEndless : ScrollRect
 
             if (m_Lerp)
             {
-                m_LerpTo.x += m_ItemSize.x + m_ItemSpacing;
+                m_LerpTo.x += m_PageNeighborsCount * (m_ItemSize.x + m_ItemSpacing);
             }
         }
         else if (vertical)
@@ -341,7 +341,7 @@ public class ScrollRectEndless : ScrollRect
             m_ContentTransform.anchoredPosition += new Vector2(0, m_PageNeighborsCount * (m_ItemSize.y + m_ItemSpacing));
             if (m_Lerp)
             {
-                m_LerpTo.y += m_ItemSize.y + m_ItemSpacing;
+                m_LerpTo.y += m_PageNeighborsCount * (m_ItemSize.y + m_ItemSpacing);
             }
         }
     }
