@@ -52,7 +52,7 @@ private void InitValues()
 	m_ContentTransform = content.GetComponent<RectTransform>();
 	m_ItemSize.x  	   = content.GetChild(0).GetComponent<LayoutElement>().preferredWidth;
 	m_ItemSize.y  	   = content.GetChild(0).GetComponent<LayoutElement>().preferredHeight;
-	m_ItemSpacing 	   = content.GetComponent<GridLayoutGroup>().spacing.x;
+	m_ItemSpacing 	   = horizontal ? content.GetComponent<GridLayoutGroup>().spacing.x : content.GetComponent<GridLayoutGroup>().spacing.y;
 	m_ItemPadding 	   = content.GetComponent<GridLayoutGroup>().padding;
 
 	if (horizontal) m_StepSize = m_ItemSize.x + m_ItemSpacing;
@@ -67,8 +67,8 @@ private void InitValues()
 
 public void Init(int pageCount, float speed, ScrollType scrollType, EndlessType endlessType, OnSwipe onSwipeDelegate = null)
 {
-	InitValues();
 	m_PageItemsCount 	= pageCount;
+	InitValues();
 	m_CurrentSpeed 		= speed;
 	m_CurrentScrollType = scrollType;
 	m_CurrentEndlessType = endlessType;
@@ -80,8 +80,8 @@ public void Init(int pageCount, float speed, ScrollType scrollType, EndlessType 
 
 public void Init(int pageCount, float speed, ScrollType scrollType, EndlessType endlessType, string initAction, string disableAction, OnSwipe onSwipeDelegate = null)
 {
-	InitValues();
 	m_PageItemsCount 	= pageCount;
+	InitValues();
 	m_CurrentSpeed 		= speed;
 	m_CurrentScrollType = scrollType;
 	m_CurrentEndlessType = endlessType;
@@ -111,9 +111,9 @@ void Update()
 public void PositionToItem(int number)
 {
 	if (horizontal) {
-		m_ContentTransform.anchoredPosition = new Vector2(AnchoredCenterPosition,   							m_ContentTransform.anchoredPosition.y);
+		m_ContentTransform.anchoredPosition = new Vector2(AnchoredCenterPosition - (number - currentScreen) * (m_ItemSize.x + m_ItemSpacing),   							m_ContentTransform.anchoredPosition.y);
 	} else if (vertical) {
-		m_ContentTransform.anchoredPosition = new Vector2(m_ContentTransform.anchoredPosition.x, 				AnchoredCenterPosition);
+		m_ContentTransform.anchoredPosition = new Vector2(m_ContentTransform.anchoredPosition.x, 				AnchoredCenterPosition - (number - currentScreen) * (m_ItemSize.x + m_ItemSpacing));
 	}
 }
 
@@ -138,6 +138,7 @@ public void LerpToNextPage()
 		m_Lerp = true;
 
 		if (m_CurrentEndlessType == EndlessType.Accurate) AddToFirst();
+		if (m_OnSwipe != null) m_OnSwipe();
 	}
 }
 
@@ -150,6 +151,7 @@ public void LerpToPrevPage()
 		m_Lerp = true;
 
 		if (m_CurrentEndlessType == EndlessType.Accurate) AddToLast();
+		if (m_OnSwipe != null) m_OnSwipe();
 	}
 }
 
@@ -181,18 +183,18 @@ void OnChangePage()
 void AddToFirst()
 {
 	for (int a = m_ItemsCount - m_PageNeighborsCount; a < m_ItemsCount; a++) {
-		content.GetChild(a).SetAsFirstSibling();
+		content.GetChild(m_ItemsCount - 1).SetAsFirstSibling();
 	}
 
 	if (horizontal) {
 		m_ContentTransform.anchoredPosition -= new Vector2(m_PageNeighborsCount * (m_ItemSize.x + m_ItemSpacing), 0);
 		if (m_Lerp) {
-			m_LerpTo.x -= (m_ItemSize.x + m_ItemSpacing);
+			m_LerpTo.x -= m_PageNeighborsCount * (m_ItemSize.x + m_ItemSpacing);
 		}
 	} else if (vertical) {
 		m_ContentTransform.anchoredPosition -= new Vector2(0, m_PageNeighborsCount * (m_ItemSize.y + m_ItemSpacing));
 		if (m_Lerp) {
-			m_LerpTo.y -= (m_ItemSize.y + m_ItemSpacing);
+			m_LerpTo.y -= m_PageNeighborsCount * (m_ItemSize.y + m_ItemSpacing);
 		}
 	}
 }
@@ -200,18 +202,18 @@ void AddToFirst()
 void AddToLast() 
 {
 	for (int a = 0; a < m_PageNeighborsCount; a++) {
-		content.GetChild(a).SetAsLastSibling();
+		content.GetChild(0).SetAsLastSibling();
 	}
 
 	if (horizontal) {
 		m_ContentTransform.anchoredPosition += new Vector2(m_PageNeighborsCount * (m_ItemSize.x + m_ItemSpacing), 0);
 		if (m_Lerp) { 
-			m_LerpTo.x += (m_ItemSize.x + m_ItemSpacing);
+			m_LerpTo.x += m_PageNeighborsCount * (m_ItemSize.x + m_ItemSpacing);
 		}
 	} else if (vertical) {
 		m_ContentTransform.anchoredPosition += new Vector2(0, m_PageNeighborsCount * (m_ItemSize.y + m_ItemSpacing));
 		if (m_Lerp) { 
-			m_LerpTo.y += (m_ItemSize.y + m_ItemSpacing);
+			m_LerpTo.y += m_PageNeighborsCount * (m_ItemSize.y + m_ItemSpacing);
 		}
 	}
 }
