@@ -136,4 +136,21 @@ public class StudioGamesTests : GameTest
         Assert.True(Saw("scene: Map"));
         AssertNoErrors();
     }
+
+    // On a tall phone (19.5:9, none of the four laid-out ratios) the photo button waits below the screen until a fit, as on 16:9.
+    [Fact]
+    public void PhotoButtonWaitsBelowTheScreenOnATallPhone()
+    {
+        Host.Start(1, PlayerPrefs.path, 2340, 1080);
+        PlayerPrefs.SetInt("Tutorial_Tintamarresque", 1);
+        Do("scene MiniGameWardrobe", "wait 7", "tap Canvas/PhotoPanel/Photo 1170 840", "wait 5");
+        Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
+        Do("scene MiniGameTintamarresque", "wait 12");
+        Assert.True(Find("Canvas/PhotoPanel/Photo").transform.position.y < 0);
+        Do($"tap Canvas/Scroll/Pictures/#{Picture(true)}", "wait 1.5");
+        Assert.Equal(205f, Find("Canvas/PhotoPanel/Photo").transform.position.y, 1);
+        Do("tap Canvas/PhotoPanel/Photo", "wait 1");
+        Assert.True(Find("Canvas/PhotoPanel/Photo").transform.position.y < 0);
+        AssertNoErrors();
+    }
 }

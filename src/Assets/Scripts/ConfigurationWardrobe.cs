@@ -35,6 +35,10 @@ public class ConfigurationWardrobe : MonoBehaviour
         {
             ConfiguretionFor5x3();
         }
+        else
+        {
+            ConfiguretionFor16x9();
+        }
     }
 
     private void ConfiguretionFor5x3()

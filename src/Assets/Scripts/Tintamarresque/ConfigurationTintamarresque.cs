@@ -42,6 +42,8 @@ public class ConfigurationTintamarresque : MonoBehaviour {
 			ConfiguretionFor16x10 ();
 		} else if (Mathf.Abs (cocfBacgraund - cocf5x3Width / cocf5x3Height) < 0.01f) {
 			ConfiguretionFor5x3 ();
+		} else {
+			ConfiguretionFor16x9 ();
 		}
 	}
 
