@@ -96,6 +96,10 @@ public class Tintamarresque : MonoBehaviour, IBeginDragHandler, IEventSystemHand
                 AudioController.PlaySound("tintamaresque_zoom");
                 MiniGameTintamarresque.instance.LoadTintamarresque(this);
             }
+        if (!MiniGameTintamarresque.instance.isPause)
+        {
+            MiniGameTintamarresque.instance.scrollRect.OnDrag(eventData);
+        }
     }
 
 
