@@ -78,7 +78,7 @@ public class Tintamarresque : MonoBehaviour, IBeginDragHandler, IEventSystemHand
         }
         else
         {
-            m_Image.rectTransform.localPosition = Vector3.zero;
+            m_Image.rectTransform.localPosition = new Vector3(0f, (show ? 0f : (m_Image.rectTransform.rect.height + 20f)), 0f);
         }
     }
     public void Init(TintamarresqueObject tintamarresqueObject, int id)
