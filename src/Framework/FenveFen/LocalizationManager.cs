@@ -54,7 +54,7 @@ public static class LocalizationManager
                     continue;
                 }
                 string[] cells = line.Split(SEPARATOR);
-                for (int i = 1; i < codes.Length; i++)
+                for (int i = 1; i < codes.Length && i < cells.Length; i++)
                 {
                     m_Strings[codes[i]][cells[0]] = cells[i];
                 }
