@@ -161,7 +161,7 @@ namespace UnityEngine
             if (!ReferenceEquals(obj, null) && !s_PendingDestroy.Contains(obj)) s_PendingDestroy.Add(obj);
         }
 
-        static void DestroyNow(Object obj)
+        internal static void DestroyNow(Object obj)
         {
             if (obj.m_Destroyed) return;
             GameObject go = obj as GameObject;

@@ -46,6 +46,7 @@ namespace UnityEngine
             return clone;
         }
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
+        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? ((Component)obj).gameObject;

@@ -31,7 +31,7 @@ namespace FenveFen
                 // Delete prev toggles
                 for (int i = toggles_parrent.childCount - 1; i >= 0; i--)
                 {
-                    Destroy(toggles_parrent.GetChild(i).gameObject);
+                    DestroyImmediate(toggles_parrent.GetChild(i).gameObject);
                 }
 
                 // Add toggles group
