@@ -205,7 +205,7 @@ public class ScrollRectEndless : ScrollRect
         }
         else if (vertical)
         {
-            m_ContentTransform.anchoredPosition = new Vector2(m_ContentTransform.anchoredPosition.x, AnchoredCenterPosition - (number - currentScreen) * (m_ItemSize.x + m_ItemSpacing));
+            m_ContentTransform.anchoredPosition = new Vector2(m_ContentTransform.anchoredPosition.x, AnchoredCenterPosition - (number - currentScreen) * (m_ItemSize.y + m_ItemSpacing));
         }
     }
 

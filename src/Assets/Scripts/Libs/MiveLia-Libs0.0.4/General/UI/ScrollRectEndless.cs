@@ -113,7 +113,7 @@ public void PositionToItem(int number)
 	if (horizontal) {
 		m_ContentTransform.anchoredPosition = new Vector2(AnchoredCenterPosition - (number - currentScreen) * (m_ItemSize.x + m_ItemSpacing),   							m_ContentTransform.anchoredPosition.y);
 	} else if (vertical) {
-		m_ContentTransform.anchoredPosition = new Vector2(m_ContentTransform.anchoredPosition.x, 				AnchoredCenterPosition - (number - currentScreen) * (m_ItemSize.x + m_ItemSpacing));
+		m_ContentTransform.anchoredPosition = new Vector2(m_ContentTransform.anchoredPosition.x, 				AnchoredCenterPosition - (number - currentScreen) * (m_ItemSize.y + m_ItemSpacing));
 	}
 }
 
