@@ -71,7 +71,7 @@ public class MiniGameMakeUp : MiniGame
 
         instance = this;
 
-        je = 0;
+        m_StarsCount = 0;
         maxCount = 5;
 
         if (GameSettings.IsEasyModeEnabled())
@@ -317,9 +317,9 @@ public class MiniGameMakeUp : MiniGame
         AudioController.PlayStream(m_AudioStream, new[] { "CameraShutter", LanguageAudio.RandomSound("hp-39", "hp-40", "hp-41") }, 0, false);
         Flashlight();
         isStar = true;
-        StartCoroutine(Star(je, isStar));
+        StartCoroutine(Star(m_StarsCount, isStar));
 
-        je++;
+        m_StarsCount++;
         yield return new WaitForSeconds(0.5f);
         m_FrameAnimation.Play("FrameAnimation");
 
@@ -343,7 +343,7 @@ public class MiniGameMakeUp : MiniGame
         
 
         yield return new WaitForSeconds(1);
-        if (je >= 5)
+        if (m_StarsCount >= maxCount)
         {
             m_GameWin = true;
              setTimerStatus = false;
@@ -373,9 +373,9 @@ public class MiniGameMakeUp : MiniGame
 
 
 
-        if (je > star)
+        if (m_StarsCount > star)
         {
-            switch (je)
+            switch (m_StarsCount)
             {
                 case 0:
                     PlayerPrefs.SetInt(sceneName, 0);

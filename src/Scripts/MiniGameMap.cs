@@ -311,10 +311,10 @@ public class MiniGameMap : MiniGame
                     m_CoinImage.transform.DOLocalMove(m_CoinMovePosition, 1f).OnComplete(delegate ()
                     {
                         m_currentNumberOfCharacter++;
-                        if ((1f*m_currentNumberOfCharacter/m_maxNumberOfCharacter) >= (je+1) /5f)
+                        if ((1f*m_currentNumberOfCharacter/m_maxNumberOfCharacter) >= (m_StarsCount+1) /5f)
                         {
-                            StartCoroutine(Star(je, true));
-                            je++;
+                            StartCoroutine(Star(m_StarsCount, true));
+                            m_StarsCount++;
                         }
                         if (m_currentNumberOfCharacter >= m_maxNumberOfCharacter)
                         {

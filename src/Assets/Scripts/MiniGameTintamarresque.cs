@@ -425,10 +425,10 @@ public class MiniGameTintamarresque : MiniGame
                 }
 
                 m_currentNumberOfCharacter++;
-                if ((float)m_currentNumberOfCharacter / m_maxNumberOfCharacter >= ((je + 1) * 1f) / 5)
+                if ((float)m_currentNumberOfCharacter / m_maxNumberOfCharacter >= ((m_StarsCount + 1) * 1f) / 5)
                 {
-                    StartCoroutine(Star(je, true));
-                    je += 1;
+                    StartCoroutine(Star(m_StarsCount, true));
+                    m_StarsCount += 1;
                 }
 
                 if (m_currentNumberOfCharacter >= m_maxNumberOfCharacter)

@@ -18,6 +18,6 @@ public partial class QuitMenu
         seq = DOTween.Sequence();
         seq.Join(QuitMenuPanel.DOLocalMove(menuShown ? Vector2.zero : MenuShift, AnimationDuration));
         seq.Join(BackPanel.DOFade(menuShown ? TargetAlpha : 0f, AnimationDuration));
-        seq.AppendCallback(hi);
+        seq.AppendCallback(OnMoveComplete);
     }
 }

@@ -55,7 +55,7 @@ public partial class QuitMenu : MonoBehaviour
         ShowMenu();
     }
 
-    void hi()
+    void OnMoveComplete()
     {
         isMoving = false;
         if (!menuShown)

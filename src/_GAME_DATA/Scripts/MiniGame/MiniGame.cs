@@ -24,7 +24,7 @@ public abstract class MiniGame : MonoBehaviour
     private bool timerStatus = true;
     private bool timerStatusEnd = true;
 
-    protected int je;
+    protected int m_StarsCount;
     protected bool m_GameWin;
 
     public bool isPause;
@@ -90,7 +90,7 @@ public abstract class MiniGame : MonoBehaviour
         maxXScale = StarsInLevel.transform.localScale.x;
         StarsInLevel.transform.localScale = new Vector3(0f, StarsInLevel.transform.localScale.y, StarsInLevel.transform.localScale.z);
         isPause = false;
-        je = 0;
+        m_StarsCount = 0;
         Player.instance.previousLevel = -1;
         Player.instance.numberStarsInLevel = 0;
         
