@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class UIRaycastBlocker : MonoBehaviour, IEventSystemHandler, IDragHandler, IPointerDownHandler
+public class UIRaycastBlocker : MonoBehaviour, IDragHandler, IPointerDownHandler
 {
     public void OnDrag(PointerEventData eventData)
     {

@@ -127,21 +127,21 @@ public class MiniGameRoulette : MiniGame
         }
         else if (angle >= 0 && angle <= 45)
         {
-            m_RouletteGameObject.transform.DORotate(new Vector3(0, 0, (float)45), 2).OnComplete(() =>
+            m_RouletteGameObject.transform.DORotate(new Vector3(0, 0, 45), 2).OnComplete(() =>
             {
                 SceneLoader.Instance.SwitchToScene(m_Scenes[1], SceneLoader.TransitionMethod.Default);
             });
         }
         else if (angle > 45 && angle <= 90)
         {
-            m_RouletteGameObject.transform.DORotate(new Vector3(0, 0, (float)90), 2).OnComplete(() =>
+            m_RouletteGameObject.transform.DORotate(new Vector3(0, 0, 90), 2).OnComplete(() =>
             {
                 SceneLoader.Instance.SwitchToScene(m_Scenes[2], SceneLoader.TransitionMethod.Default);
             });
         }
         else if (angle > 90 && angle <= 135)
         {
-            m_RouletteGameObject.transform.DORotate(new Vector3(0, 0, (float)135), 2).OnComplete(() =>
+            m_RouletteGameObject.transform.DORotate(new Vector3(0, 0, 135), 2).OnComplete(() =>
             {
                 SceneLoader.Instance.SwitchToScene(m_Scenes[3], SceneLoader.TransitionMethod.Default);
             });

@@ -482,7 +482,7 @@ public class MiniGameWardrobe : MiniGame
     public Rect RectTransformToScreenSpace(RectTransform transform)
     {
         Vector2 size = Vector2.Scale(transform.rect.size, transform.lossyScale);
-        return new Rect ((float)transform.position.x, Screen.height - (float)transform.position.y, size.x, size.y);
+        return new Rect (transform.position.x, Screen.height - transform.position.y, size.x, size.y);
     }
     /// <summary>
     /// Wear item on character
