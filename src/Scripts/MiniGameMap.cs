@@ -437,24 +437,24 @@ public class MiniGameMap : MiniGame
         int tempStars = 0;
         int stars = 0;
 
-        float caughtQuotePudge = (1.0f * m_currentNumberOfCharacter) / m_maxNumberOfCharacter;
-        if (caughtQuotePudge >= 0.98f)
+        float caughtShare = (1.0f * m_currentNumberOfCharacter) / m_maxNumberOfCharacter;
+        if (caughtShare >= 0.98f)
         {
             stars = 5;
         }
-        else if (caughtQuotePudge >= 0.8f)
+        else if (caughtShare >= 0.8f)
         {
             stars = 4;
         }
-        else if (caughtQuotePudge >= 0.6f)
+        else if (caughtShare >= 0.6f)
         {
             stars = 3;
         }
-        else if (caughtQuotePudge >= 0.4f)
+        else if (caughtShare >= 0.4f)
         {
             stars = 2;
         }
-        else if (caughtQuotePudge >= 0.2f)
+        else if (caughtShare >= 0.2f)
         {
             stars = 1;
         }

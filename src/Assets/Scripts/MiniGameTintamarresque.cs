@@ -82,7 +82,7 @@ public class MiniGameTintamarresque : MiniGame
     private float lowest_pos = 20f;
     private bool isFill = true;
  
-    public System.Collections.Generic.List<TintamarresqueObject> tintamarresqueDB
+    public List<TintamarresqueObject> tintamarresqueDB
     {
         get { return m_TintamarresqueDB; }
     }
@@ -266,24 +266,24 @@ public class MiniGameTintamarresque : MiniGame
         int loadedPreviousState = 0;
         int currentState = 0;
 
-        float m_precalculatedResult = (float)m_currentNumberOfCharacter / m_maxNumberOfCharacter ;
-        if (m_precalculatedResult >= 0.96f)
+        float caughtShare = (float)m_currentNumberOfCharacter / m_maxNumberOfCharacter;
+        if (caughtShare >= 0.96f)
         {
             currentState = 5;
         }
-        else if (m_precalculatedResult >= 0.8f)
+        else if (caughtShare >= 0.8f)
         {
             currentState = 4;
         }
-        else if (m_precalculatedResult >= 0.6f)
+        else if (caughtShare >= 0.6f)
         {
             currentState = 3;
         }
-        else if (m_precalculatedResult >= 0.4f)
+        else if (caughtShare >= 0.4f)
         {
             currentState = 2;
         }
-        else if (m_precalculatedResult >= 0.2f)
+        else if (caughtShare >= 0.2f)
         {
             currentState = 1;
         }
@@ -366,28 +366,26 @@ public class MiniGameTintamarresque : MiniGame
         isFill = true;
         for (int i = 0; i < m_SelectedTintamarresqueFaces.Length; i++)
         {
-            var correctState = m_SelectedTintamarresqueFaces[i];
-            var actual = m_SelectedTintamarresqueFaces[i];
-            correctState.gameObject.SetActive(true);
+            var face = m_SelectedTintamarresqueFaces[i];
+            face.gameObject.SetActive(true);
             if (m_TintamarresqueDB[tempTintamarresque.tintamarresqueId].GetAllStates[i] == currentStates[i])
             {
-                actual.skeleton.SetSkin(m_Stools[i].currentCharacter.skeleton.skin.name);
+                face.skeleton.SetSkin(m_Stools[i].currentCharacter.skeleton.skin.name);
             }
             else
             {
                 isFill = false;
-                var skin = "cross";
-                actual.skeleton.SetSkin(skin);
+                face.skeleton.SetSkin("cross");
             }
 
-            correctState.transform.localPosition = m_TintamarresqueDB[tempTintamarresque.tintamarresqueId].states[i].size;
+            face.transform.localPosition = m_TintamarresqueDB[tempTintamarresque.tintamarresqueId].states[i].size;
             if (m_TintamarresqueDB[tempTintamarresque.tintamarresqueId].states[i].flip)
             {
-                correctState.transform.localScale = new Vector3(-Mathf.Abs(correctState.transform.localScale.x), correctState.transform.localScale.y, correctState.transform.localScale.z);
+                face.transform.localScale = new Vector3(-Mathf.Abs(face.transform.localScale.x), face.transform.localScale.y, face.transform.localScale.z);
             }
             else
             {
-                correctState.transform.localScale = new Vector3(Mathf.Abs(correctState.transform.localScale.x), correctState.transform.localScale.y, correctState.transform.localScale.z);
+                face.transform.localScale = new Vector3(Mathf.Abs(face.transform.localScale.x), face.transform.localScale.y, face.transform.localScale.z);
             }
         }
         if (isFill)
@@ -486,8 +484,7 @@ public class MiniGameTintamarresque : MiniGame
     }
     private int GetCurrentTintamarresque(int offset = 0)
     {
-        int temp = Tintamarresque.currentTintamarresque;
-        return temp;
+        return Tintamarresque.currentTintamarresque;
     }
     public void EnableTutorial()
     {
