@@ -1,4 +1,4 @@
-// Jobs 18-19: the roulette and the photo hunts.
+// The roulette and the photo hunts.
 using FenveFen;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Map, map ambience, shop, coin shop, ads and push news (jobs 5, 6, 7, 8, 13, 14).</summary>
+/// <summary>Map, map ambience, shop, coin shop, ads and push news.</summary>
 public class MapShopTests : GameTest
 {
     static void Prefs(params object[] keysAndValues)

@@ -1,4 +1,4 @@
-// Jobs 1-4 and 9-12: player progress, main menu, cabinet and studio room pickers, sound settings, language, quit menu, scene loading.
+// Player progress, main menu, cabinet and studio room pickers, sound settings, language, quit menu, scene loading.
 using System.Collections.Generic;
 using FenveFen;
 using GoogleMobileAds.Api;
@@ -17,7 +17,7 @@ public class MenuTests : GameTest
     /// <summary>The game started again on the progress saved so far.</summary>
     static void Restart() { Host.Start(1, PlayerPrefs.path, 1920, 1080); }
 
-    // Job 1
+    // Player progress
     [Fact]
     public void ProgressIsSavedAndLoadedAgainAndTheAdRewardPaysTimesTheMultiplier()
     {
@@ -77,7 +77,7 @@ public class MenuTests : GameTest
         Assert.Equal(0, Player.instance.pills);
     }
 
-    // Job 2
+    // Main menu
     [Fact]
     public void MenuGreetsAndPlayEasyTakesThePhotoThenOpensTheCabinet()
     {
@@ -104,7 +104,7 @@ public class MenuTests : GameTest
         Assert.True(Saw("scene: CoinShop"));
     }
 
-    // Job 3
+    // Cabinet room picker
     [Fact]
     public void CabinetFromMenuGreetsAndATapSelectsPlaysTheVoiceAndLoadsWhenItEnds()
     {
@@ -137,7 +137,7 @@ public class MenuTests : GameTest
         Assert.True(Saw("scene: Map"));
     }
 
-    // Job 4
+    // Studio room picker
     [Fact]
     public void StudioShowsStarsAndTotalsAndARoomPlaysItsVoiceThenLoads()
     {
@@ -184,7 +184,7 @@ public class MenuTests : GameTest
         Assert.True(Saw("scene: MiniGameRoulette"));
     }
 
-    // Job 9
+    // Sound settings
     [Fact]
     public void SettingsScaleInTogglesPersistAndSilenceAndTheBlockerCloses()
     {
@@ -202,7 +202,7 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { 0, 0 }, new[] { PlayerPrefs.GetInt("sounds_enabled"), PlayerPrefs.GetInt("vibro_enabled") });
     }
 
-    // Job 10
+    // Language
     [Fact]
     public void ChoosingALanguageSavesItSwapsTheFlagAndRenamesItemsAndVoices()
     {
@@ -227,7 +227,7 @@ public class MenuTests : GameTest
         Assert.DoesNotContain(Engine.Logged, l => l.Contains("goes to") && l.Contains("Russian"));
     }
 
-    // Job 11
+    // Quit menu
     [Fact]
     public void EscapeSlidesTheQuitPanelInCancelSlidesItOutOkQuits()
     {
@@ -244,7 +244,7 @@ public class MenuTests : GameTest
         Assert.True(Saw("quit: application quits"));
     }
 
-    // Job 12
+    // Scene loading
     [Fact]
     public void ASceneButtonPlaysItsSoundThenTheLoadShowsItsProgress()
     {

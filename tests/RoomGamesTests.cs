@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 20-24: lombard, clearing, album, showroom, bath eraser.</summary>
+/// <summary>Lombard, clearing, album, showroom, bath eraser.</summary>
 public class RoomGamesTests : GameTest
 {
     // Lombard: a random round (seeded) walks the pig to its spot, counts the round under `Clearing` and opens the clearing game.

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 15-17: make-up, wardrobe, tintamarresque.</summary>
+/// <summary>Make-up, wardrobe, tintamarresque.</summary>
 public class StudioGamesTests : GameTest
 {
     static bool Heard(int from, params string[] sounds) { return Engine.Logged.Skip(from).Any(l => sounds.Any(s => l == "sound: " + s)); }
